@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using PelveFen;
 
+namespace PelveFen;
+
 /*
  * TabPage used for editing acceleration shock maps.
  */

@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
+namespace PelveFen;
+
 /// <summary>
 /// Tab page for one calibration table set: a 4 x 33 shaded grid, single-cell editing through
 /// calPanel, and read/write dialogs. Implements the listener so that labels and shading follow the

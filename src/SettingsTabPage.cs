@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 
+namespace PelveFen;
+
 public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
     private PelveFen.VehicleChoiceManager vehMgr = PelveFen.VehicleChoiceManager.getInstance();
     private bool handlingRadioSelection = false;
@@ -47,13 +49,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
             int tableSetIndex = (sender as RadioButton).TabIndex;
             PelveFen.GUI.EditIndex = tableSetIndex;
             switch (tableSetIndex){
-                case (int)PelveFen.TableSetEnum.TableSetDYDS:
+                case (int)PelveFen.TableSetEnum.FIRST:
             		PelveFen.GUI.getGUI(this).BackColor = Color.Yellow;
                     break;
-                case (int)PelveFen.TableSetEnum.TableSetMRSL:
+                case (int)PelveFen.TableSetEnum.SECOND:
             		PelveFen.GUI.getGUI(this).BackColor = Color.Red;
                     break;
-                case (int)PelveFen.TableSetEnum.TableSetMRSLG:
+                case (int)PelveFen.TableSetEnum.THIRD:
             		PelveFen.GUI.getGUI(this).BackColor = Color.Blue;
                     break;
                 // An index that matches no known set is turned into 0 for EditIndex. The unchanged
@@ -86,13 +88,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                             break;
                         }
                     }
-                    if ((int)PelveFen.TableSetEnum.TableSetMRSLG == tableSetIndex) {
-                        if ((int)PelveFen.TableSetEnum.TableSetMRSLG != sel) {
-                            radioDevice[(int)PelveFen.TableSetEnum.TableSetMRSLG].Checked = true;
+                    if ((int)PelveFen.TableSetEnum.THIRD == tableSetIndex) {
+                        if ((int)PelveFen.TableSetEnum.THIRD != sel) {
+                            radioDevice[(int)PelveFen.TableSetEnum.THIRD].Checked = true;
                         }
                     }
                     else {
-                        if ((int)PelveFen.TableSetEnum.TableSetMRSLG == sel) {
+                        if ((int)PelveFen.TableSetEnum.THIRD == sel) {
                             radioDevice[tableSetIndex].Checked = true;
                         }
                     }
@@ -121,13 +123,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                     // This mirrors checkedEditChanged the other way round. The two handlers must
                     // keep the same MRSLG pairing rule, or the two radio groups can end up in a
                     // loop or out of step.
-                    if((int)PelveFen.TableSetEnum.TableSetMRSLG == myindex) {
-                        if((int)PelveFen.TableSetEnum.TableSetMRSLG != sel) {
-                            radioEdit[(int)PelveFen.TableSetEnum.TableSetMRSLG].Checked = true;
+                    if((int)PelveFen.TableSetEnum.THIRD == myindex) {
+                        if((int)PelveFen.TableSetEnum.THIRD != sel) {
+                            radioEdit[(int)PelveFen.TableSetEnum.THIRD].Checked = true;
                         }
                     }
                     else {
-                        if((int)PelveFen.TableSetEnum.TableSetMRSLG == sel) {
+                        if((int)PelveFen.TableSetEnum.THIRD == sel) {
                             radioEdit[myindex].Checked = true;
                         }
                     }

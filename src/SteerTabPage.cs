@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using PelveFen;
 
+namespace PelveFen;
+
 /// <summary>
 /// Steering tab holding one row of 11 quad-color cells, one per steering position, with an edit
 /// panel for the four corners of the selected position.

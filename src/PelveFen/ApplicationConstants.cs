@@ -46,5 +46,8 @@ namespace PelveFen {
         public static readonly string[] VELOCITY_TABLE_COLUMNS = new string[] {"Cmp-High", "Cmp-Med", "Cmp-Low", "       0", "Reb-Low", "Reb-Med", "Reb-High"};
 
         public static readonly string NOT_APPLICABLE = "---";
+
+        public static readonly int NUM_QUADRANTS = 4;
+        public static readonly int NUM_TABLE_SETS = 3;
     }
 }

@@ -23,11 +23,10 @@ namespace PelveFen
 
     public static bool SetWriteBin(string filename)
     {
-      // The path must contain a backslash. Without one, LastIndexOf returns -1 and Substring
-      // throws before the file is opened.
-      if (!Directory.Exists(filename.Substring(0, filename.LastIndexOf("\\"))))
+      // The folder ends at the last separator, a backslash or a slash.
+      if (!Directory.Exists(filename.Substring(0, filename.LastIndexOfAny(new char[] { '\\', '/' }))))
       {
-        Directory.CreateDirectory(filename.Substring(0, filename.LastIndexOf("\\")));
+        Directory.CreateDirectory(filename.Substring(0, filename.LastIndexOfAny(new char[] { '\\', '/' })));
       }
       bool result;
       if (!writeBinOpen)
@@ -116,9 +115,9 @@ namespace PelveFen
 
     public static bool SetWriteTxt(string filename)
     {
-      if (!Directory.Exists(filename.Substring(0, filename.LastIndexOf("\\"))))
+      if (!Directory.Exists(filename.Substring(0, filename.LastIndexOfAny(new char[] { '\\', '/' }))))
       {
-        Directory.CreateDirectory(filename.Substring(0, filename.LastIndexOf("\\")));
+        Directory.CreateDirectory(filename.Substring(0, filename.LastIndexOfAny(new char[] { '\\', '/' })));
       }
       bool result;
       if (!writeTxtOpen)
