@@ -534,7 +534,10 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
     // 
 
     grid.Columns.Add(new DataGridViewQuadColorBoxColumn());
-    for (int i = 0; i < 9; i++) {
+    // Mono's grid fails when the current cell is on the row for new entries, so the last row is
+    // a real one.
+    grid.AllowUserToAddRows = false;
+    for (int i = 0; i < 10; i++) {
       grid.Rows.Add();
     }
 

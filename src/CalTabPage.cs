@@ -419,7 +419,10 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		int cellHeight = PelveFen.GUI.Scale(35);
 		for (int i = 0; i < 33; i++)
 			grid.Columns.Add(new DataGridViewTextBoxColumn());
-		for (int index = 0; index < 3; index++)
+		// Mono's grid fails when the current cell is on the row for new entries, so the last row is
+		// a real one.
+		grid.AllowUserToAddRows = false;
+		for (int index = 0; index < 4; index++)
 			grid.Rows.Add();
 		for (int cell = 0; cell < 33; cell++) {
 			grid.Columns[cell].ReadOnly = true;

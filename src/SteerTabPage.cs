@@ -442,6 +442,10 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 		for(int i=0;i<11;i++){
 			grid.Columns.Add(new DataGridViewQuadColorBoxColumn());
 		}
+		// Mono's grid fails when the current cell is on the row for new entries, so the row is a
+		// real one.
+		grid.AllowUserToAddRows = false;
+		grid.Rows.Add();
 		for(int i=0;i<11;i++){
 			grid.Columns[i].ReadOnly = true;
 			grid.Columns[i].Width = colWidth;

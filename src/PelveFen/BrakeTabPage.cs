@@ -486,7 +486,10 @@ namespace PelveFen {
             // 
             DataGridViewColumn tempColumn = new DataGridViewQuadColorBoxColumn();
             grid.Columns.Add(tempColumn);
-            for (int i = 0; i < 9; i++) { grid.Rows.Add(); }
+            // Mono's grid fails when the current cell is on the row for new entries, so the last
+            // row is a real one.
+            grid.AllowUserToAddRows = false;
+            for (int i = 0; i < 10; i++) { grid.Rows.Add(); }
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].Width = GUI.Scale(35);
             grid.Columns[0].Resizable = DataGridViewTriState.False;

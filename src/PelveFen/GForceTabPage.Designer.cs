@@ -62,7 +62,10 @@ namespace PelveFen {
             for (int i = 0; i < 11; i++) {
                 grid.Columns.Add(new DataGridViewQuadColorBoxColumn());
             }
-            for (int i = 0; i < 10; i++) {
+            // Mono's grid fails when the current cell is on the row for new entries, so the last
+            // row is a real one.
+            grid.AllowUserToAddRows = false;
+            for (int i = 0; i < 11; i++) {
                 grid.Rows.Add();
             }
             for (int i = 0; i < 11; i++) {

@@ -141,15 +141,19 @@ namespace PelveFen
             return true;
 		}
 
+		/// <summary>
+		/// Empty when nothing has arrived: Mono's ReadExisting would wait for the read timeout and
+		/// throw instead.
+		/// </summary>
 		public static String ReadIn()
 		{
-			return serialPort.ReadExisting();
+			return serialPort.BytesToRead > 0 ? serialPort.ReadExisting() : "";
 		}
 
 		public static String ReadIn(int Timeout)
 		{
 			SerialComm.Sleep(Timeout);
-			return serialPort.ReadExisting();
+			return ReadIn();
 		}
 
 		public static void WriteOut(String text)

@@ -361,6 +361,10 @@ namespace PelveFen {
 			//Grid columns
 			for (int i = 0; i < 10; i++)
 				grid.Columns.Add(new DataGridViewQuadColorBoxColumn());
+			// Mono's grid fails when the current cell is on the row for new entries, so the row is a
+			// real one.
+			grid.AllowUserToAddRows = false;
+			grid.Rows.Add();
 			for (int i = 0; i < 10; i++) {
 				grid.Columns[i].ReadOnly = true;
 				grid.Columns[i].Width = h;

@@ -556,7 +556,10 @@ namespace PelveFen {
             int gridRowHeight = GUI.Scale(18);
             for (int i = 0; i < 7; i++)
                 grid.Columns.Add(new DataGridViewTextBoxColumn());
-            for (int r = 0; r < 3; r++)
+            // Mono's grid fails when the current cell is on the row for new entries, so the last
+            // row is a real one.
+            grid.AllowUserToAddRows = false;
+            for (int r = 0; r < 4; r++)
                 grid.Rows.Add();
 
 
@@ -589,7 +592,8 @@ namespace PelveFen {
 
             for (int i = 0; i < 7; i++)
                 lncGrid.Columns.Add(new DataGridViewTextBoxColumn());
-            for (int r = 0; r < 3; r++)
+            lncGrid.AllowUserToAddRows = false;
+            for (int r = 0; r < 4; r++)
                 lncGrid.Rows.Add();
 
             for (int i = 0; i < 7; i++)
