@@ -1,4 +1,3 @@
-using System;
 using PelveFen;
 using Xunit;
 
@@ -15,8 +14,7 @@ public class CalTests
             data.Values[0, 8] = 800;
             data.Values[0, 20] = 500;
             data.Values[1, 5] = 500;
-            Dialogs.Run(() => Dialogs.Call(gui.calTab, "click", Dialogs.Button(gui.calTab, "Fill Empty"), EventArgs.Empty),
-                        form => Dialogs.Message(form, "Yes"));
+            Dialogs.Press(gui.calTab, "click", "Fill Empty", form => Dialogs.Message(form, "Yes"));
             Assert.Equal(new ushort[] { 0, 100, 600, 700, 800, 775, 525, 500, 400, 200 },
                          new ushort[] { data.Values[0, 0], data.Values[0, 1], data.Values[0, 6], data.Values[0, 7], data.Values[0, 8],
                                         data.Values[0, 9], data.Values[0, 19], data.Values[0, 20], data.Values[0, 24], data.Values[0, 32] });

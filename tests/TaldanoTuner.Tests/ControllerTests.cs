@@ -26,7 +26,7 @@ public class ControllerTests
 
     static void Press(Control owner, string handler, string button)
     {
-        Dialogs.Run(() => Dialogs.Call(owner, handler, Dialogs.Button(owner, button), EventArgs.Empty), Dialogs.Serial);
+        Dialogs.Press(owner, handler, button, Dialogs.Serial);
     }
 
     [Fact]
@@ -162,7 +162,7 @@ public class ControllerTests
             gui.Show();
             SettingsTabPage settings = Dialogs.Get<SettingsTabPage>(gui, "setTab");
             TravelCalGroup calibrate = Dialogs.Get<TravelCalGroup>(settings, "groupTravelCal");
-            Dialogs.Run(() => Dialogs.Call(calibrate, "buttonClick", Dialogs.Button(calibrate, "Calibrate"), EventArgs.Empty), YesThenOK);
+            Dialogs.Press(calibrate, "buttonClick", "Calibrate", YesThenOK);
             Assert.Equal(6, Dialogs.Seen.Count);
             Assert.StartsWith("Success: Left-Front droop recorded at ", Dialogs.Seen[1]);
             Assert.StartsWith("Calibrate Height: Step 3 of 3", Dialogs.Seen[4]);
@@ -171,7 +171,7 @@ public class ControllerTests
             Dialogs.Seen.Clear();
             TravelTotalGroup total = Dialogs.Get<TravelTotalGroup>(settings, "groupTravelTotal");
             Dialogs.Get<NumericUpDown>(total, "numTravel").Value = 2.5m;
-            Dialogs.Run(() => Dialogs.Call(total, "buttonClick", Dialogs.Button(total, "Set"), EventArgs.Empty), YesThenOK);
+            Dialogs.Press(total, "buttonClick", "Set", YesThenOK);
             Assert.Equal("Success: Left-Front total travel set to 2.500.", Dialogs.Seen.Last());
         }
     }

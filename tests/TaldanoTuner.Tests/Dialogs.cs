@@ -141,6 +141,14 @@ static class Dialogs
     }
 
     /// <summary>
+    /// Presses a button of a page or group through the handler wired to it, answering what opens.
+    /// </summary>
+    public static void Press(Control owner, string handler, string button, Func<Form, bool> answer)
+    {
+        Run(() => Call(owner, handler, Button(owner, button), EventArgs.Empty), answer);
+    }
+
+    /// <summary>
     /// Keeps the message loop going until the condition holds, for at most a minute.
     /// </summary>
     public static void WaitFor(Func<bool> condition)

@@ -6,7 +6,7 @@ public class GForceTests
 {
     static void Press(GForceTabPage tab, string handler, string button)
     {
-        Dialogs.Run(() => Dialogs.Call(tab, handler, Dialogs.Button(tab, button), EventArgs.Empty), form => Dialogs.Message(form, "Yes"));
+        Dialogs.Press(tab, handler, button, form => Dialogs.Message(form, "Yes"));
     }
 
     [Fact]
