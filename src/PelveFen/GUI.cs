@@ -720,8 +720,8 @@ namespace PelveFen
                     saveTextToWriteFile();
                     FileUtils.CloseWriteBin();
                     curFile = sfd.FileName;
-                    // The title uses only the part after the last backslash.
-                    Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + sfd.FileName.Substring(sfd.FileName.LastIndexOf('\\') + 1) + ApplicationConstants.TITLE_SEPARATOR +vehMgr.getTableSetNames()[EditIndex]) ;
+                    // The title uses only the part after the last backslash or slash.
+                    Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + sfd.FileName.Substring(sfd.FileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1) + ApplicationConstants.TITLE_SEPARATOR +vehMgr.getTableSetNames()[EditIndex]) ;
                 }
                 sfd.Dispose();
                 updateSave();
@@ -943,8 +943,7 @@ namespace PelveFen
                     setTab.gOutGroup.data.overwriteValues(workStrings);
                 }
 
-                // calTab's grid is not refreshed here, even though its values were overwritten
-                // above.
+                calTab.updateGrid();
                 steerTab.updateGrid();
                 velTab.updateGrid();
                 velTab.travelGroup.updateGrid();

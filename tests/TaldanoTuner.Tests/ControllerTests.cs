@@ -104,6 +104,7 @@ public class ControllerTests
             Assert.NotEqual(written, FileTests.Tables(gui).Take(24));
             Dialogs.Run(() => gui.readAllMenuClick(null, null), Dialogs.Serial);
             Assert.Equal(written, FileTests.Tables(gui).Take(24));
+            Assert.NotEqual(255, Dialogs.Get<DataGridView>(gui.calTab, "grid")[30 + GUI.EditIndex, 3].Style.BackColor.R);
             Assert.Empty(Dialogs.Seen);
         }
     }

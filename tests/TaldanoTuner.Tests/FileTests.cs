@@ -22,6 +22,7 @@ public class FileTests
             saved = Tables(gui);
             Dialogs.Run(() => gui.saveAsMenuClick(null, null), form => Dialogs.File(form, path));
             Assert.True(File.Exists(path));
+            Assert.Contains(" - tables.aprf - ", gui.Text);
         }
         using (GUI gui = new GUI())
         {
