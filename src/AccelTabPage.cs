@@ -78,7 +78,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
     // The grid shows ten cells per table; each is rebuilt from the selected table's value for that
     // row and given the gray background again.
     for (int i = 0; i < 10; i++) {
-      grid[0, i] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]);
+      grid.SetCell(0, i, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
       grid[0, i].Style.BackColor =Color.LightGray;
     }
 
@@ -134,7 +134,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
         e.SuppressKeyPress = true;
 
         data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-        grid[0, data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+        grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
         grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
         // Advances to the next cell after storing, wrapping from the last row (9) back to row 0.
         grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % 10];
@@ -161,7 +161,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
       e.SuppressKeyPress = true;
 
       data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-      grid[0, data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+      grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
       grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
       grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % 10];
       ((Control)sender).Focus();
@@ -179,7 +179,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
           e.SuppressKeyPress = true;
 
           data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-          grid[0, data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+          grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
           grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
           ((Control)sender).Focus();
           break;
@@ -327,7 +327,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
           data[GUI.EditIndex].Values.Speed = (byte)speedNum.Value;
         } else {
           data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-          grid[0, data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+          grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
           grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
         }
         break;

@@ -52,7 +52,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 
 	public void updateGrid(){
 		for(int i=0;i<11;i++){
-			grid[i, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]);
+			grid.SetCell(i, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
 		}
 		// Moving the current cell away and back makes CellEnter fire on column 5 again, so
 		// gridMove reloads the shock panel from the rebuilt data even when column 5 was already
@@ -104,7 +104,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 				e.Handled = true;
                 e.SuppressKeyPress = true;
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-				grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				grid.CurrentCell = grid[calculateNextCellIndex( data[GUI.EditIndex].Selected ), 0];
 				((Control)sender).Focus();
 			}
@@ -123,7 +123,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 			e.Handled = true;
 			e.SuppressKeyPress = true;
 			data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-			grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+			grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 			grid.CurrentCell = grid[calculateNextCellIndex( data[GUI.EditIndex].Selected ), 0];
 			((Control)sender).Focus();
 		}
@@ -141,7 +141,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 					e.Handled = true;
 					e.SuppressKeyPress = true;
 					data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-					grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+					grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 					((Control)sender).Focus();
 					break;
 				case Keys.C:
@@ -246,7 +246,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 		switch(txt){
 			case "Update":
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-				grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				break;
 			case "Reset":
 				shockPanel.EditPanel = data[GUI.EditIndex].CurrentData;

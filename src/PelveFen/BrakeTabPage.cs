@@ -65,7 +65,7 @@ namespace PelveFen {
                 // Grid rows run top to bottom while pressure steps run bottom to top, so step i
                 // sits in row 9 - i; step 0 (5 bar) is the bottom row. Every row index in this
                 // class goes through the same 9 - x mapping.
-                grid[0, 9 - i] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]);
+                grid.SetCell(0, 9 - i, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
                 grid[0, 9 - i].Style.BackColor = Color.LightGray;
             }
 
@@ -122,7 +122,7 @@ namespace PelveFen {
                     // other rows keep their cell objects.
                     data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
 
-                    grid[0, 9 - data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                    grid.SetCell(0, 9 - data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                     grid[0, 9 - data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
 
                     // Steps forward one pressure step after a commit and wraps from step 9 back to
@@ -152,7 +152,7 @@ namespace PelveFen {
 
                 data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
 
-                grid[0, 9 - data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                grid.SetCell(0, 9 - data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                 grid[0, 9 - data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
 
                 grid.CurrentCell = grid[0, 9 - (data[GUI.EditIndex].Selected + 1) % 10];
@@ -178,7 +178,7 @@ namespace PelveFen {
 
                         data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
 
-                        grid[0, 9 - data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                        grid.SetCell(0, 9 - data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                         grid[0, 9 - data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
 
                         ((Control)sender).Focus();
@@ -337,7 +337,7 @@ namespace PelveFen {
                     } else {
                         data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
 
-                        grid[0, 9 - data[GUI.EditIndex].Selected] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                        grid.SetCell(0, 9 - data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                         grid[0, 9 - data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
                     }
                     break;

@@ -100,4 +100,22 @@ namespace PelveFen
             this.CellTemplate = cell;
         }
     }
+    /// <summary>
+    /// Puts a cell in place of the one at a column and row of a grid.
+    /// </summary>
+    static class GridCellExtensions
+    {
+        public static void SetCell(this DataGridView grid, int columnIndex, int rowIndex, DataGridViewCell cell)
+        {
+            grid[columnIndex, rowIndex] = cell;
+            // Mono's indexer inserts the cell and pushes the old one a column right, where .NET
+            // replaces it; the one pushed aside goes, and the new one is current in its stead.
+            DataGridViewCellCollection cells = grid.Rows[rowIndex].Cells;
+            if (cells.Count > grid.ColumnCount)
+            {
+                if (grid.CurrentCell == cells[columnIndex + 1]) { grid.CurrentCell = cell; }
+                cells.RemoveAt(columnIndex + 1);
+            }
+        }
+    }
 }

@@ -58,7 +58,7 @@ namespace PelveFen {
                     // Every cell is rebuilt from the data of the table set selected by
                     // GUI.EditIndex, so this must run again whenever that index or the data array
                     // entry changes.
-                    grid[y, x] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[y, x]);
+                    grid.SetCell(y, x, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[y, x]));
                 }
             }
             // Row 5 and column 5 are the zero-g centre lines; the shading is lost when a cell is
@@ -131,7 +131,7 @@ namespace PelveFen {
                 if (e.KeyCode == Keys.Return) { // Enter button
                     e.Handled = true; e.SuppressKeyPress = true;
                     data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-                    grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                    grid.SetCell(data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                     // A replacement cell starts with default styling, so a cell on the centre row
                     // or column needs its grey background set again.
                     if (data[GUI.EditIndex].SelectedY == 5 || data[GUI.EditIndex].SelectedX == 5) {
@@ -158,7 +158,7 @@ namespace PelveFen {
                 if (e.KeyCode == Keys.Return) {
                     e.Handled = true; e.SuppressKeyPress = true;
                     data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-                    grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                    grid.SetCell(data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                     if (data[GUI.EditIndex].SelectedY == 5 || data[GUI.EditIndex].SelectedX == 5) {
                         grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY].Style.BackColor = System.Drawing.Color.LightGray;
                     }
@@ -179,7 +179,7 @@ namespace PelveFen {
                 switch (e.KeyCode) {
                     case Keys.E: e.Handled = true; e.SuppressKeyPress = true;
                         data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-                        grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                        grid.SetCell(data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                         if (data[GUI.EditIndex].SelectedY == 5 || data[GUI.EditIndex].SelectedX == 5) {
                             grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY].Style.BackColor = System.Drawing.Color.LightGray;
                         }
@@ -267,7 +267,7 @@ namespace PelveFen {
                         data[GUI.EditIndex].Values.MixingPercent = groupThres.MixingPercent;
                     } else {
                         data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-                        grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+                        grid.SetCell(data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                         if (data[GUI.EditIndex].SelectedY == 5 || data[GUI.EditIndex].SelectedX == 5) {
                             grid[data[GUI.EditIndex].SelectedX, data[GUI.EditIndex].SelectedY].Style.BackColor = System.Drawing.Color.LightGray;
                         }

@@ -70,7 +70,7 @@ namespace PelveFen {
 		//Updates grid cells
 		public void updateGrid() {
 			for (int i = 0; i < 10; i++)
-				grid[i,0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]);
+				grid.SetCell(i, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
 			ThresPanel = data[GUI.EditIndex].Values.Threshold;
 			// Moving the current cell away and back makes CellEnter fire for column 0. That
 			// refreshes the edit panel and the selected index even when the cursor was already on
@@ -111,7 +111,7 @@ namespace PelveFen {
 			if (e.KeyCode == Keys.Return) {
 				e.Handled = true; e.SuppressKeyPress = true;
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-				grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				// The modulo wraps from the last slot back to the first, so Return on column 9
 				// moves to column 0.
 				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%10, 0];
@@ -133,7 +133,7 @@ namespace PelveFen {
 			if (e.KeyCode == Keys.Return) {
 				e.Handled = true; e.SuppressKeyPress = true;
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-				grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%10, 0];
 				((Control)sender).Focus();
 				return;}}
@@ -144,7 +144,7 @@ namespace PelveFen {
 			if (e.KeyCode == Keys.E) {
 				e.Handled = true; e.SuppressKeyPress = true;
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-				grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);
+				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				((Control)sender).Focus();}
 			//C clears panel
 			else if (e.KeyCode == Keys.C) {
@@ -228,7 +228,7 @@ namespace PelveFen {
 						data[GUI.EditIndex].Values.Threshold = ThresPanel;}
 					else {
 						data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
-						grid[data[GUI.EditIndex].Selected, 0] = new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData);}
+						grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));}
 					break;
 				//Loads current entry values to panel
 				case "Reset":

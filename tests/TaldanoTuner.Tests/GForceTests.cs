@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using PelveFen;
 using Xunit;
 
@@ -53,6 +54,26 @@ public class GForceTests
             data.Values[8, 0] = new byte[] { 5, 6, 7, 8 };
             Press(gui.gforceTab, "mirror", "Mirror Right to Left");
             Assert.Equal(new byte[] { 6, 5, 8, 7 }, data.Values[2, 0]);
+        }
+    }
+
+    [Fact]
+    public void UpdatingACellLeavesTheOtherCellsOfItsRowInTheirColumns()
+    {
+        using (GUI gui = new GUI())
+        {
+            gui.Show();
+            DataGridView grid = Dialogs.Get<DataGridView>(gui.gforceTab, "grid");
+            ShockEditGroup panel = Dialogs.Get<ShockEditGroup>(gui.gforceTab, "shockPanel");
+            grid.CurrentCell = grid[6, 3];
+            panel.EditPanel = new byte[] { 100, 100, 100, 100 };
+            Dialogs.Call(gui.gforceTab, "click", Dialogs.Button(panel, "Update"), EventArgs.Empty);
+            DataGridViewCell set = grid[6, 3];
+            grid.CurrentCell = grid[2, 3];
+            panel.EditPanel = new byte[] { 10, 10, 10, 10 };
+            Dialogs.Call(gui.gforceTab, "click", Dialogs.Button(panel, "Update"), EventArgs.Empty);
+            Assert.Equal(11, grid.Rows[3].Cells.Count);
+            Assert.Same(set, grid[6, 3]);
         }
     }
 
