@@ -38,7 +38,7 @@ namespace PelveFen
           writeBinOpen = true;
           result = true;
         }
-        catch (IOException)
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
         {
           MessageBox.Show("This program does not have\npermission to access this directory.\nPlease either change the directory or\nallow use to that directory.", "Write Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
           writeBinOpen = false;
@@ -80,7 +80,7 @@ namespace PelveFen
             readBinOpen = true;
             result = true;
           }
-          catch (IOException)
+          catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
           {
             MessageBox.Show("This program does not have\npermission to access this directory.\nPlease either change the directory or\nallow use to that directory.", "Read Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             readBinOpen = false;
@@ -128,7 +128,7 @@ namespace PelveFen
           writeTxtOpen = true;
           result = true;
         }
-        catch (IOException)
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
         {
           MessageBox.Show("This program does not have\npermission to access this directory.\nPlease either change the directory or\nallow use to that directory.", "Write Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
           writeTxtOpen = false;
@@ -169,7 +169,7 @@ namespace PelveFen
             readTxtOpen = true;
             result = true;
           }
-          catch (IOException)
+          catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
           {
             MessageBox.Show("This program does not have\npermission to access this directory.\nPlease either change the directory or\nallow use to that directory.", "Read Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             readTxtOpen = false;
@@ -231,9 +231,12 @@ namespace PelveFen
         {
           //prepare a buffer for UNCOMPRESSED data 
           byte[] buffer = new Byte[dataLength];
-          // The return value of Read is ignored. A single GZipStream.Read may return fewer bytes
-          // than requested, which would leave the tail of the buffer zero.
-          zip.Read(buffer, 0, dataLength);
+          // A single GZipStream.Read may return fewer bytes than requested, so it reads until the
+          // buffer is full or the data ends.
+          for (int read = 0, count = 1; read < dataLength && count > 0; read += count)
+          {
+            count = zip.Read(buffer, read, dataLength - read);
+          }
           return buffer;
         }
       }

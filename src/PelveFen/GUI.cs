@@ -61,7 +61,11 @@ namespace PelveFen
         public GUI()
         {
             // For DPI calculating.
-            float x = CreateGraphics().DpiX;                        // Gets the computer's current horizontal DPI
+            float x;
+            using (Graphics graphics = CreateGraphics())
+            {
+                x = graphics.DpiX;                                  // Gets the computer's current horizontal DPI
+            }
             // Only DPI settings above the standard 96 raise the factor, so lower DPI keeps a
             // factor of 1 and never shrinks the layout.
             if (x > STANDARD_DPI)
@@ -145,8 +149,8 @@ namespace PelveFen
 
         private string[] currentSave()
         {
-            // This is the snapshot compared by isSaved. It has seven entries per set plus the GOut
-            // string, and it does not include the travel tables.
+            // This is the snapshot compared by isSaved. It has eight entries per set, travel last,
+            // plus the GOut string.
             return new string[]
             {
                 gforceTab.data[0].ToStringSaveData(),
@@ -156,6 +160,7 @@ namespace PelveFen
                 steerTab.data[0].ToStringSaveData(),
                 calTab.data[0].ToStringSaveData(),
                 velTab.data[0].ToStringSaveData(),
+                velTab.travelGroup.data[0].ToStringSaveData(),
                 gforceTab.data[1].ToStringSaveData(),
                 brakeTab.data[1].ToStringSaveData(),
                 accelTab.data[1].ToStringSaveData(),
@@ -163,6 +168,7 @@ namespace PelveFen
                 steerTab.data[1].ToStringSaveData(),
                 calTab.data[1].ToStringSaveData(),
                 velTab.data[1].ToStringSaveData(),
+                velTab.travelGroup.data[1].ToStringSaveData(),
                 gforceTab.data[2].ToStringSaveData(),
                 brakeTab.data[2].ToStringSaveData(),
                 accelTab.data[2].ToStringSaveData(),
@@ -170,6 +176,7 @@ namespace PelveFen
                 steerTab.data[2].ToStringSaveData(),
                 calTab.data[2].ToStringSaveData(),
                 velTab.data[2].ToStringSaveData(),
+                velTab.travelGroup.data[2].ToStringSaveData(),
                 setTab.gOutGroup.getDataAsString()
             };
         }
@@ -217,9 +224,9 @@ namespace PelveFen
         /// Expects three sets of eight lines, in the order written by saveTextToWriteFile: gforce,
         /// brake, accel, speed, steer, cal, vel, travel. One GOut line follows. A line that cannot
         /// be read raises NullReferenceException, and that slot is filled with default data
-        /// instead.
+        /// instead. Returns false when the user aborts.
         /// </summary>
-        private void unloadFile(Scanner inFile)
+        private bool unloadFile(Scanner inFile)
         {
             string[] strArray1 = new string[3];
             string[] strArray2 = new string[3];
@@ -229,7 +236,8 @@ namespace PelveFen
             string[] strArray6 = new string[3];
             string[] strArray7 = new string[3];
             string[] strArray8 = new string[3];
-            var scanner = inFile;
+            // A copy of the text still to read, so that Retry reads the same data again.
+            var scanner = new Scanner(inFile.PeekAll());
             var isNull = false;
             for (int index = 0; index < 3; ++index)
             {
@@ -253,7 +261,7 @@ namespace PelveFen
             string outputString;
             try { outputString = inFile.NextLine(); }
             catch (NullReferenceException) { outputString = new GOutData().ToStringSaveData(); }
-            // Abort leaves every table unchanged. Retry starts over with the same Scanner object.
+            // Abort leaves every table unchanged. Retry starts over with the same text.
             // Ignore loads what was read, including the defaults.
             if (isNull)
             {
@@ -263,12 +271,11 @@ namespace PelveFen
                                                  MessageBoxIcon.Warning);
                 if (nullAction == DialogResult.Abort)
                 {
-                    return;
+                    return false;
                 }
                 else if (nullAction == DialogResult.Retry)
                 {
-                    unloadFile(scanner);
-                    return;
+                    return unloadFile(scanner);
                 }
             }
             // Each table is parsed on its own. Abort stops at the failing table, so tables that
@@ -287,11 +294,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (G == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (G == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -306,11 +312,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (B == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (B == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -325,11 +330,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (A == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (A == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -344,11 +348,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (S == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (S == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -363,11 +366,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (J == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (J == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -382,11 +384,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (V == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (V == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -401,11 +402,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (V == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (V == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
                 try
@@ -420,11 +420,10 @@ namespace PelveFen
                                             MessageBoxButtons.AbortRetryIgnore,
                                             MessageBoxIcon.Warning);
                     if (T == DialogResult.Abort)
-                        return;
+                        return false;
                     else if (T == DialogResult.Retry)
                     {
-                        unloadFile(scanner);
-                        return;
+                        return unloadFile(scanner);
                     }
                 }
             }
@@ -439,13 +438,13 @@ namespace PelveFen
                                         MessageBoxButtons.AbortRetryIgnore,
                                         MessageBoxIcon.Warning);
                 if (Q == DialogResult.Abort)
-                    return;
+                    return false;
                 else if (Q == DialogResult.Retry)
                 {
-                    unloadFile(scanner);
-                    return;
+                    return unloadFile(scanner);
                 }
             }
+            return true;
         }
 
         /// <summary>
@@ -663,8 +662,8 @@ namespace PelveFen
 
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
-                    // Whether or not the load works, the reader is closed. updateSave then treats
-                    // the tables now shown as the saved state.
+                    // Whether or not the load works, the reader is closed. Only a finished load
+                    // makes the file current and the tables now shown the saved state.
                     if (FileUtils.SetReadBin(ofd.FileName))
                     {
                         try
@@ -672,9 +671,12 @@ namespace PelveFen
                             string t = FileUtils.readBin.ReadString();
                             // The file holds one compressed string, which is decompressed and then
                             // parsed line by line.
-                            unloadFile(new Scanner(FileUtils.Decompress(t)));
-                            curFile = ofd.FileName;
-                            Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + ofd.SafeFileName + ApplicationConstants.TITLE_SEPARATOR + vehMgr.getTableSetNames()[EditIndex]);
+                            if (unloadFile(new Scanner(FileUtils.Decompress(t))))
+                            {
+                                curFile = ofd.FileName;
+                                Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + ofd.SafeFileName + ApplicationConstants.TITLE_SEPARATOR + vehMgr.getTableSetNames()[EditIndex]);
+                                updateSave();
+                            }
                         }
                         catch (Exception)
                         {
@@ -684,7 +686,6 @@ namespace PelveFen
                         FileUtils.CloseReadBin();
                     }
                     ofd.Dispose();
-                    updateSave();
                 }
             }
         }
@@ -696,8 +697,14 @@ namespace PelveFen
             {
                 if (FileUtils.SetWriteBin(curFile))
                 {
-                    saveTextToWriteFile();
-                    FileUtils.CloseWriteBin();
+                    try
+                    {
+                        saveTextToWriteFile();
+                    }
+                    finally
+                    {
+                        FileUtils.CloseWriteBin();
+                    }
                     updateSave();
                 }
             }
@@ -717,14 +724,20 @@ namespace PelveFen
             {
                 if (FileUtils.SetWriteBin(sfd.FileName))
                 {
-                    saveTextToWriteFile();
-                    FileUtils.CloseWriteBin();
+                    try
+                    {
+                        saveTextToWriteFile();
+                    }
+                    finally
+                    {
+                        FileUtils.CloseWriteBin();
+                    }
                     curFile = sfd.FileName;
                     // The title uses only the part after the last backslash or slash.
                     Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + sfd.FileName.Substring(sfd.FileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1) + ApplicationConstants.TITLE_SEPARATOR +vehMgr.getTableSetNames()[EditIndex]) ;
+                    updateSave();
                 }
                 sfd.Dispose();
-                updateSave();
             }
         }
 

@@ -301,6 +301,9 @@ namespace PelveFen {
             bool result1 = SerialComm.StartReadWrite();
             if (result1)
             {
+				// Set before the worker starts and cleared in runWorkerCompleted. formClosing reads
+				// it to block closing in between.
+				writing = true;
 				worker.RunWorkerAsync();
 			} else {
 				abortButton.Enabled = false;
@@ -358,10 +361,6 @@ namespace PelveFen {
 		//the switch. This is where the bulk of communication
 		//resides
 		private void doWork(Object sender, System.ComponentModel.DoWorkEventArgs e) {
-			// Set on the worker thread and cleared in runWorkerCompleted. formClosing reads it to
-			// block closing in between.
-			writing = true;
-
 			// Each command is sent up to 5 times; after each send the reply is topped up one read
 			// at a time, for at most 1000 extra reads, while isReading says it is still
 			// incomplete. A command that never succeeds stops the whole run.
@@ -375,8 +374,8 @@ namespace PelveFen {
 
 					if (recieved.Contains('+')) {
 						// The value is the 4 characters just before the last '+'. For a reply
-						// ending "...12AB+" this stores "12AB". A '+' at index below 4 would make
-						// Substring throw.
+						// ending "...12AB+" this stores "12AB". A '+' at index below 4 makes
+						// Substring throw, and runWorkerCompleted then ends the read as aborted.
 						this.receiveArray[pro] = recieved.Substring(recieved.LastIndexOf('+') - 4, 4);
 						success = true;
 					} else if (this.sendArray[pro].Contains('P') || this.sendArray[pro].Contains('O')) {
@@ -430,7 +429,8 @@ namespace PelveFen {
 		private void runWorkerCompleted(Object sender, System.ComponentModel.RunWorkerCompletedEventArgs e) {
 			doneButton.Enabled = true;
 			abortButton.Enabled = false;
-			if (e.Cancelled == true) {
+			// A reply that the worker could not take apart ends the run as an abort too.
+			if (e.Cancelled == true || e.Error != null) {
 				sendingLabel.Text = "Aborted";
 				this.aborted = true;
 			} else {

@@ -97,7 +97,7 @@ namespace PelveFen
 
                     return true;
                 }
-                catch (NullReferenceException nExcept)
+                catch (Exception nExcept)
                 {
 					MessageBox.Show("The port_config.bin file is corrupted.\n" +
 									 "Settings may be wrong because of this.", "File Read Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -112,10 +112,14 @@ namespace PelveFen
 
 		/// <summary>
 		/// Both arguments are indexes into GetPortNames() and GetBaudRates(), not values; index 7
-		/// selects 57600.
+		/// selects 57600. Returns false, changing nothing, when no port is selected (-1).
 		/// </summary>
 		public static bool SettingsFromIndex(int portName, int baudRate)
 		{
+			if (portName < 0)
+			{
+				return false;
+			}
 			serialPort.Parity = Parity.None;
 			serialPort.DataBits = 8;
 			serialPort.StopBits = StopBits.One;

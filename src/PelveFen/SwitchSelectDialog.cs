@@ -29,6 +29,9 @@ namespace PelveFen
 			setButton.Location = new Point(Width-178,28);
 			settingsButton.Location = new Point(Width-178,68);
 			reloadButton.Location = new Point(Width-98,68);
+			// Started once the window exists, so that makeTree's Invoke calls reach the controls
+			// on their own thread.
+			new Thread(makeTree).Start();
 		}
 
 		private void formClosing(object sender, FormClosingEventArgs e)
@@ -211,7 +214,6 @@ namespace PelveFen
 			//selectTree
 			//
 			selectTree.AfterCheck+=new TreeViewEventHandler(afterCheck);
-			new Thread(makeTree).Start();		// all else must be created - but this is independent
 			selectTree.Location = new Point(12,12);
 			selectTree.CheckBoxes=true;
 			selectTree.HideSelection=true;
@@ -266,132 +268,142 @@ namespace PelveFen
 		{
 			if (SerialComm.StartReadWrite())
 			{
-				SerialComm.WriteOutLine("k",1);
-				Scanner line = new Scanner("");
-				string s = "";
-				while (!(s=SerialComm.ReadIn(1)).Contains(">"))
+				try
 				{
+					SerialComm.WriteOutLine("k",1);
+					Scanner line = new Scanner("");
+					string s = "";
+					while (!(s=SerialComm.ReadIn(1)).Contains(">"))
+					{
+						line.Append(s);
+					}
 					line.Append(s);
-				}
-				line.Append(s);
-				line.Next('*');
-				Names=new TreeNode[line.NextInt()];
-				for (int i=0; i<Names.Length; i++)
-				{
-					line.NextInt();
-					line.NextInt();
-					line.NextInt();
-					Names[i] = new TreeNode(line.Next().Replace('_',' '));
-				}
-				// The "d" reply has the group count, then per group a '*', a name and 8 hex words
-				// of member bits.
-				SerialComm.WriteOutLine("d",1);
-				s = "";
-				line = new Scanner("");;
-				while (!(s=SerialComm.ReadIn(1)).Contains(">"))
-				{
-					line.Append(s);
-				}
-				line.Append(s);
-				line.Next('*');
-				int groupCount = line.NextInt();
-				TreeNode[] groups = new TreeNode[groupCount];
-				// The default group index equals groups.Length, the slot "Other" takes when
-				// appended after the groups. The byte type limits this to fewer than 256 groups. A
-				// switch listed in several groups lands in the last one.
-				byte[] groupIndex = new byte[Names.Length];
-				for (int i=0; i<groupIndex.Length; i++)
-					groupIndex[i] = (byte) groups.Length;
-				for (int i=0; i<groups.Length; i++)
-				{
 					line.Next('*');
-					groups[i] = new TreeNode(line.Next().Replace('_',' '));
-					// find switch membership
-					for (int j=0; j<8; j++)
+					Names=new TreeNode[line.NextInt()];
+					for (int i=0; i<Names.Length; i++)
 					{
-						bool done = false;
-						ushort tmp = Convert.ToUInt16(line.Next(),16);
-						for (int k=0; k<16; k++)
-						{
-							if (j*16+k>=Names.Length)
-							{
-								done=true;
-								break;
-							}
-							if ((tmp & (1 << k)) !=0)
-							{
-								groupIndex[j*16+k] = (byte)i;
-							}
-						}
-						if (done) break;
+						line.NextInt();
+						line.NextInt();
+						line.NextInt();
+						Names[i] = new TreeNode(line.Next().Replace('_',' '));
 					}
-				}
-
-				if (InvokeRequired)
-					Invoke(new Action(() => selectTree.Nodes.Add("All")));
-				else
-					selectTree.Nodes.Add("All");		
-
-				if (InvokeRequired)
-					Invoke(new Action(() => selectTree.Nodes[0].Nodes.AddRange(groups)));
-				else
-					selectTree.Nodes[0].Nodes.AddRange(groups);	
-
-				// see if there are any uncategorized switches
-				foreach (byte b in groupIndex)
-				{
-					if (b==groups.Length)
+					// The "d" reply has the group count, then per group a '*', a name and 8 hex words
+					// of member bits.
+					SerialComm.WriteOutLine("d",1);
+					s = "";
+					line = new Scanner("");;
+					while (!(s=SerialComm.ReadIn(1)).Contains(">"))
 					{
-						if (InvokeRequired)
-							Invoke(new Action(() => selectTree.Nodes[0].Nodes.Add(new TreeNode("Other"))));
-						else
-							selectTree.Nodes[0].Nodes.Add(new TreeNode("Other"));
-						break;
+						line.Append(s);
 					}
-				}
-				// set nodes
-				for (int i=0; i<groupIndex.Length; i++)
-				{
-					// Invoke runs synchronously, so the lambda sees the current i.
-					if (InvokeRequired)
-						Invoke(new Action(() => selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i])));
-					else
-						selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i]);
-				}
-
-				// The "t" reply holds the current switch states as 8 hex words after the 't'. The
-				// port is closed before parsing.
-				SerialComm.WriteOutLine("t",1);
-				s = "";
-				line = new Scanner("");
-				while (!(s=SerialComm.ReadIn(1)).Contains(">"))
-				{
 					line.Append(s);
-				}
-				SerialComm.StopReadWrite();
-				line.Append(s);
-				line.Next('t');
-				bool finish = false;
-				for (int i=0; i<8; i++)
-				{
-					ushort tmp = Convert.ToUInt16(line.Next(),16);
-					for (int j=0; j<16; j++)
+					line.Next('*');
+					int groupCount = line.NextInt();
+					TreeNode[] groups = new TreeNode[groupCount];
+					// The default group index equals groups.Length, the slot "Other" takes when
+					// appended after the groups. The byte type limits this to fewer than 256 groups. A
+					// switch listed in several groups lands in the last one.
+					byte[] groupIndex = new byte[Names.Length];
+					for (int i=0; i<groupIndex.Length; i++)
+						groupIndex[i] = (byte) groups.Length;
+					for (int i=0; i<groups.Length; i++)
 					{
-						if (i*16+j>=Names.Length)
+						line.Next('*');
+						groups[i] = new TreeNode(line.Next().Replace('_',' '));
+						// find switch membership
+						for (int j=0; j<8; j++)
 						{
-							finish = true;
-							break;
+							bool done = false;
+							ushort tmp = Convert.ToUInt16(line.Next(),16);
+							for (int k=0; k<16; k++)
+							{
+								if (j*16+k>=Names.Length)
+								{
+									done=true;
+									break;
+								}
+								if ((tmp & (1 << k)) !=0)
+								{
+									groupIndex[j*16+k] = (byte)i;
+								}
+							}
+							if (done) break;
 						}
-						if ((tmp & (1 << j))!=0)
+					}
+
+					if (InvokeRequired)
+						Invoke(new Action(() => selectTree.Nodes.Add("All")));
+					else
+						selectTree.Nodes.Add("All");		
+
+					if (InvokeRequired)
+						Invoke(new Action(() => selectTree.Nodes[0].Nodes.AddRange(groups)));
+					else
+						selectTree.Nodes[0].Nodes.AddRange(groups);	
+
+					// see if there are any uncategorized switches
+					foreach (byte b in groupIndex)
+					{
+						if (b==groups.Length)
 						{
 							if (InvokeRequired)
-								Invoke(new Action(() => Names[i*16+j].Checked = true));
+								Invoke(new Action(() => selectTree.Nodes[0].Nodes.Add(new TreeNode("Other"))));
 							else
-								Names[i*16+j].Checked = true;
+								selectTree.Nodes[0].Nodes.Add(new TreeNode("Other"));
+							break;
 						}
 					}
-					if (finish)
-						break;
+					// set nodes
+					for (int i=0; i<groupIndex.Length; i++)
+					{
+						// Invoke runs synchronously, so the lambda sees the current i.
+						if (InvokeRequired)
+							Invoke(new Action(() => selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i])));
+						else
+							selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i]);
+					}
+
+					// The "t" reply holds the current switch states as 8 hex words after the 't'. The
+					// port is closed before parsing.
+					SerialComm.WriteOutLine("t",1);
+					s = "";
+					line = new Scanner("");
+					while (!(s=SerialComm.ReadIn(1)).Contains(">"))
+					{
+						line.Append(s);
+					}
+					SerialComm.StopReadWrite();
+					line.Append(s);
+					line.Next('t');
+					bool finish = false;
+					for (int i=0; i<8; i++)
+					{
+						ushort tmp = Convert.ToUInt16(line.Next(),16);
+						for (int j=0; j<16; j++)
+						{
+							if (i*16+j>=Names.Length)
+							{
+								finish = true;
+								break;
+							}
+							if ((tmp & (1 << j))!=0)
+							{
+								if (InvokeRequired)
+									Invoke(new Action(() => Names[i*16+j].Checked = true));
+								else
+									Names[i*16+j].Checked = true;
+							}
+						}
+						if (finish)
+							break;
+					}
+				}
+				catch (Exception)
+				{
+					// A reply that cannot be taken apart closes the port and loads no switches, as when
+					// the port does not open, so Reload and Settings come back and the dialog can close.
+					SerialComm.StopReadWrite();
+					Names = new TreeNode[0];
 				}
 			}
 			else

@@ -35,8 +35,6 @@ namespace PelveFen
         // Read in and display the serial port output
         private void UpdateReadBox()
         {
-            wait = true;
-            stopThread = false;
             while (!stopThread)
             {
                 string newLine = SerialComm.ReadIn(10);
@@ -82,6 +80,9 @@ namespace PelveFen
                         stopButton.Enabled = true;
                         writeGroup.Enabled = true;
                         writeTextBox.Focus();
+                        // Set before the reader starts, so that a Stop right after Start is not lost.
+                        wait = true;
+                        stopThread = false;
                         new Thread(UpdateReadBox).Start();
                     }
                     break;

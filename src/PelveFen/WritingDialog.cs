@@ -112,9 +112,9 @@ namespace PelveFen
 
             if (gOutExists)
             {
-                // Here the expected reply to the select is "O1" itself, not a four-digit number as
-                // in the groups above. This must stay in step with the "O1" entry in lstSend.
-                lstReceive.Add("O1");
+                // The reply to the "O1" select is its base offset, "0000", as in the groups above.
+                // This must stay in step with the "O1" entry in lstSend.
+                lstReceive.Add("0000");
                 lstReceive.AddRange(valuesGOut.receiveSetArray());
             }
 
@@ -187,7 +187,7 @@ namespace PelveFen
 
             if (gOutExists)
             {
-                lstReceiveCheck.Add("O1");
+                lstReceiveCheck.Add("0000");
                 lstReceiveCheck.AddRange(valuesGOut.receiveGetArray());
             }
 
@@ -266,7 +266,7 @@ namespace PelveFen
 
             if (gOutExists)
             {
-                lstReceive.Add("O1");
+                lstReceive.Add("0000");
                 lstReceive.AddRange(valuesGOut.receiveSetArray());
             }
 
@@ -330,7 +330,7 @@ namespace PelveFen
 
             if (gOutExists)
             {
-                lstReceiveCheck.Add("O1");
+                lstReceiveCheck.Add("0000");
                 lstReceiveCheck.AddRange(valuesGOut.receiveGetArray());
             }
 
@@ -795,8 +795,7 @@ namespace PelveFen
             receiveCheckArray = lstReceiveCheck.ToArray();
         }
         /// <summary>
-        /// GOut on its own also always uses "O1" and "0000". This differs from the combined
-        /// constructors, which expect "O1" as the reply.
+        /// GOut on its own also always uses "O1" and "0000", as the combined constructors do.
         /// </summary>
         public WritingDialog(GOut values)
         {
@@ -858,6 +857,9 @@ namespace PelveFen
             // StopReadWrite.
             if (SerialComm.StartReadWrite())
             {
+                // Set before the worker starts and cleared in runWorkerCompleted, so closing is
+                // blocked from Begin on.
+                writing = true;
                 worker.RunWorkerAsync();
             }
             else
@@ -918,10 +920,6 @@ namespace PelveFen
 
         private void doWork(Object sender, DoWorkEventArgs e)
         {
-            // Set on the worker thread. Between RunWorkerAsync and this line the flag is still
-            // false.
-            writing = true;
-
             // One setting per pass. The loop stops at the next setting once e.Cancel is set,
             // whether by an abort, a timeout or a failed setting.
             for (pro = 0; pro < sendArray.Length && !e.Cancel; pro++)
@@ -1030,7 +1028,8 @@ namespace PelveFen
         {
             doneButton.Enabled = true;
             abortButton.Enabled = false;
-            if (e.Cancelled)
+            // A serial call that failed in the worker stops the run as an abort does.
+            if (e.Cancelled || e.Error != null)
             {
                 sendingLabel.Text = "Aborted";
             }

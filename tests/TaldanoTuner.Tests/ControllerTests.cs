@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PelveFen;
 using Xunit;
@@ -129,6 +131,18 @@ public class ControllerTests
             Assert.Equal("100 200 300 400 500", settings.gOutGroup.getDataAsString());
             Assert.Empty(Dialogs.Seen);
         }
+    }
+
+    [Fact]
+    public void SerialSettingsWithTheSavedPortGoneCloseOnOK()
+    {
+        SerialPort port = (SerialPort)typeof(SerialComm).GetField("serialPort", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        port.PortName = "/dev/ttyGONE";
+        using (SerialSettingsDialog dialog = new SerialSettingsDialog())
+        {
+            Dialogs.Call(dialog, "okClick", null, EventArgs.Empty);
+        }
+        Assert.Equal("/dev/ttyGONE", port.PortName);
     }
 
     [Fact]
