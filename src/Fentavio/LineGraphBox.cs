@@ -37,28 +37,27 @@ namespace Fentavio
         }
 
         /// <summary>
-        /// Reads values[d][i] but sizes each line by values.Length, so values must be square-ish:
-        /// at least four rows, each as long as the row count. A single row divides by zero.
+        /// Here values is indexed [corner][point]: four rows, each of at least two points.
         /// </summary>
         public void updateGraph(ushort[][] values)
         {
             lines = new Point[4][];
             for (int d = 0; d < 4; d++)
             {
-                lines[d] = new Point[values.Length];
+                lines[d] = new Point[values[d].Length];
                 for (int i = 0; i < lines[d].Length; i++)
                 {
                     // Y maps 0..1500 onto Height..0; with Height 300, a value of 750 lands at Y
                     // 150.
-                    lines[d][i] = new Point(i * Width / (values.Length - 1), Height - values[d][i] * Height / 1500);
+                    lines[d][i] = new Point(i * Width / (values[d].Length - 1), Height - values[d][i] * Height / 1500);
                 }
             }
-            // Fourteen inner gridlines splitting the height into fifteen bands; the top and bottom
-            // edges are left to the border.
-            heights = new int[14];
-            for (int d = 1; d < 15; d++)
+            // Sixteen gridlines including both edges, splitting the height into fifteen bands; the
+            // last one is the height that sizeChanged scales by.
+            heights = new int[16];
+            for (int d = 0; d < 16; d++)
             {
-                heights[d - 1] = d * Height / 15;
+                heights[d] = d * Height / 15;
             }
             Invalidate();
         }
@@ -126,7 +125,10 @@ namespace Fentavio
             for (int d = 0; d < 4; d++)
             {
                 // DrawLines needs at least two points per line.
-                e.Graphics.DrawLines(new Pen(colors[d]), lines[d]);
+                using (Pen pen = new Pen(colors[d]))
+                {
+                    e.Graphics.DrawLines(pen, lines[d]);
+                }
             }
             base.OnPaint(e);
         }
@@ -137,6 +139,12 @@ namespace Fentavio
         /// </summary>
         private void sizeChanged(object sender, EventArgs e)
         {
+            // A zero size, as when the window is minimized, is skipped, so the points are not
+            // scaled to nothing and the next size still scales from the last real one.
+            if (Width == 0 || Height == 0)
+            {
+                return;
+            }
             if (lines != null && heights != null)
             {
                 // If the last X or last height is zero the ratio is infinite or NaN.

@@ -56,7 +56,10 @@ namespace Fentavio
             {
                 // Swatch at X 15, width 15, ends where the label at X 35 begins, with a 5 pixel
                 // gap.
-                e.Graphics.FillRectangle(new SolidBrush(colors[d]), 15, d * 15 + 30, 15, 10);
+                using (SolidBrush brush = new SolidBrush(colors[d]))
+                {
+                    e.Graphics.FillRectangle(brush, 15, d * 15 + 30, 15, 10);
+                }
                 e.Graphics.DrawRectangle(Pens.Black, 15, d * 15 + 30, 15, 10);
             }
             base.OnPaint(e);

@@ -46,6 +46,18 @@ namespace PelveFen
             LB = new SolidBrush(GrayColorScale(values[2]));
             RB = new SolidBrush(GrayColorScale(values[3]));
         }
+        /// <summary>
+        /// New cells of a column are clones of its template, so the colours go with the copy.
+        /// </summary>
+        public override object Clone()
+        {
+            DataGridViewQuadColorBoxCell cell = (DataGridViewQuadColorBoxCell)base.Clone();
+            cell.LT = LT;
+            cell.RT = RT;
+            cell.LB = LB;
+            cell.RB = RB;
+            return cell;
+        }
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);

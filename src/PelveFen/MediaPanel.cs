@@ -183,8 +183,12 @@ namespace PelveFen
 			
 			// Only the first eight characters of each time are shown, which is hh:mm:ss for spans
 			// under one day.
-			e.Graphics.DrawString(_curtime.ToString().Substring(0, 8) + " / " + _totaltime.ToString().Substring(0, 8),
-			                      new Font("Courier New", 8), new SolidBrush(this.TimeColor), new Point(Width - 200, 10));
+			using (Font font = new Font("Courier New", 8))
+			using (SolidBrush brush = new SolidBrush(this.TimeColor))
+			{
+				e.Graphics.DrawString(_curtime.ToString().Substring(0, 8) + " / " + _totaltime.ToString().Substring(0, 8),
+				                      font, brush, new Point(Width - 200, 10));
+			}
 		}
 
 		/// <summary>

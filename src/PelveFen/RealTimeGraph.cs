@@ -29,9 +29,9 @@ namespace PelveFen {
 			set {
 				this._selectenabled = value;
 				if (!value) {
-					// Deselect before turning selection off. After that, the Selected setter
-					// ignores every change.
-					this.Selected = false;
+					// Deselects directly, since the Selected setter ignores every change once
+					// selection is off.
+					this._selected = false;
 					base.BackColor = this._backcolor;
 				}
 			}
@@ -118,7 +118,9 @@ namespace PelveFen {
 		protected override void OnPaint(PaintEventArgs e) {
 			// The value is drawn in the 80 pixel strip that OnResize leaves to the right of
 			// GraphBox.
-			e.Graphics.DrawString(this._value, new Font(this._textfamily, 10f), Brushes.Black, this.Width - 80, 10);
+			using (Font font = new Font(this._textfamily, 10f)) {
+				e.Graphics.DrawString(this._value, font, Brushes.Black, this.Width - 80, 10);
+			}
 			base.OnPaint(e);
 		}
 

@@ -273,14 +273,18 @@ namespace PelveFen
 			}
 
 			_gridimage = GetGrid();
-			CreateGraphics().DrawImage(_gridimage,0,0);
+			Graphics graphics = CreateGraphics();
+			graphics.DrawImage(_gridimage,0,0);
+			graphics.Dispose();
 		}
 
 		private Bitmap GetGrid()
 		{
 			Bitmap bImg = new Bitmap(Width,Height);
 			Graphics g = Graphics.FromImage(bImg);
-			g.FillRectangle(new SolidBrush(BackColor),0,0,Width,Height);
+			SolidBrush brush = new SolidBrush(BackColor);
+			Pen pen = new Pen(_gridcolor);
+			g.FillRectangle(brush,0,0,Width,Height);
 
 			// One horizontal line every Intervals units from Minimum upward. With 0..100 and 10,
 			// that is 11 lines, the top one at y 0.
@@ -288,7 +292,7 @@ namespace PelveFen
 			{
 				// Integer scaling: Height 200, range 100, i 30 gives y 140.
 				int ny = Height-Height*i/(_maximum-_minimum);
-				g.DrawLine(new Pen(_gridcolor),0,ny,Width,ny);
+				g.DrawLine(pen,0,ny,Width,ny);
 			}
 
 			// With TickCount 1 neither this loop nor the plot loop runs, so the divide by zero is
@@ -296,9 +300,12 @@ namespace PelveFen
 			for (int i=0; i<_tickcount-1; i++)
 			{
 				int nx = Width*i/(_tickcount-1);
-				g.DrawLine(new Pen(_gridcolor),nx,0,nx,Height);
+				g.DrawLine(pen,nx,0,nx,Height);
 			}
 
+			pen.Dispose();
+			brush.Dispose();
+			g.Dispose();
 			return(bImg);
 		}
 
@@ -307,19 +314,23 @@ namespace PelveFen
 		/// </summary>
 		public void Repaint()
 		{
-			CreateGraphics().DrawImage(_gridimage,0,0);
+			Graphics graphics = CreateGraphics();
+			Pen pen = new Pen(_linecolor,_linethickness);
+			graphics.DrawImage(_gridimage,0,0);
 			
 			for (int i=0; i<TickCount-1; i++)
 			{
 				// Starting at _valueindex walks from the oldest sample to the newest, left to
 				// right.
 				if (_plotvalues[(i+_valueindex)%_tickcount]!=EmptyValue && _plotvalues[(i+_valueindex+1)%_tickcount]!= EmptyValue)
-					CreateGraphics().DrawLine(new Pen(_linecolor,_linethickness),
+					graphics.DrawLine(pen,
 						Width*i/(_tickcount-1),
 						Height-Height*(_plotvalues[(i+_valueindex)%_tickcount]-_minimum)/(_maximum-_minimum),
 						(Width*(i+1))/(_tickcount-1),
 						Height-Height*(_plotvalues[(i+_valueindex+1)%_tickcount]-_minimum)/(_maximum-_minimum));
 			}
+			pen.Dispose();
+			graphics.Dispose();
 		}
 
 		public void Add(int value)
@@ -358,15 +369,17 @@ namespace PelveFen
 			_gridimage = GetGrid();
 			e.Graphics.DrawImage(GetGrid(),0,0);
 
+			Pen pen = new Pen(_linecolor,_linethickness);
 			for (int i=0; i<TickCount-1; i++)
 			{
 				if (_plotvalues[(i+_valueindex)%_tickcount]!=EmptyValue && _plotvalues[(i+_valueindex+1)%_tickcount]!= EmptyValue)
-					e.Graphics.DrawLine(new Pen(_linecolor,_linethickness),
+					e.Graphics.DrawLine(pen,
 						Width*i/(_tickcount-1),
 						Height-Height*(_plotvalues[(i+_valueindex)%_tickcount]-_minimum)/(_maximum-_minimum),
 						(Width*(i+1))/(_tickcount-1),
 						Height-Height*(_plotvalues[(i+_valueindex+1)%_tickcount]-_minimum)/(_maximum-_minimum));
 			}
+			pen.Dispose();
 
 			base.OnPaint(e);
 		}

@@ -118,7 +118,9 @@ namespace PelveFen
 				_selectenabled=value;
 				if (!value)
 				{
-					Selected = false;
+					// Deselects directly, since the Selected setter ignores changes once selection
+					// is off.
+					_selected = false;
 					base.BackColor=_backcolor;
 				}
 			}
@@ -169,7 +171,10 @@ namespace PelveFen
 
 			// Padding then cutting gives a fixed-width title column; longer titles are truncated.
 			string titlestring = _title + _emptytitlestring;
-			e.Graphics.DrawString(titlestring.Substring(0,_titlelength)+_value,new Font(_textfamily,10,FontStyle.Bold),Brushes.White,20f,10f);
+			using (Font font = new Font(_textfamily,10,FontStyle.Bold))
+			{
+				e.Graphics.DrawString(titlestring.Substring(0,_titlelength)+_value,font,Brushes.White,20f,10f);
+			}
 		}
 	}
 }

@@ -98,13 +98,18 @@ namespace PelveFen
 		{
 			base.OnPaint(e);
 			
-			e.Graphics.FillRectangle(new SolidBrush(_backbar), 0, 0, Width - 1, Height - 1);
-			e.Graphics.DrawRectangle(new Pen(_outline), 0, 0, Width - 1, Height - 1);
+			SolidBrush backbar = new SolidBrush(_backbar), slider = new SolidBrush(_slider);
+			Pen outline = new Pen(_outline);
+			e.Graphics.FillRectangle(backbar, 0, 0, Width - 1, Height - 1);
+			e.Graphics.DrawRectangle(outline, 0, 0, Width - 1, Height - 1);
 
 			// The slider's left edge moves across the width minus the slider length, so at 100
 			// percent it still fits inside the outline.
-			e.Graphics.FillRectangle(new SolidBrush(_slider), (int)((_percent*(Width - _barlength-1))/100), 1, _barlength, Height - 3);
-			e.Graphics.DrawRectangle(new Pen(_outline), (int)((_percent*(Width - _barlength-1))/100), 1, _barlength, Height - 3);
+			e.Graphics.FillRectangle(slider, (int)((_percent*(Width - _barlength-1))/100), 1, _barlength, Height - 3);
+			e.Graphics.DrawRectangle(outline, (int)((_percent*(Width - _barlength-1))/100), 1, _barlength, Height - 3);
+			backbar.Dispose();
+			slider.Dispose();
+			outline.Dispose();
 		}
 		
 		protected override void OnMouseDown(MouseEventArgs e)

@@ -107,8 +107,8 @@ namespace PelveFen {
                 data.Graph.Width = graphPanel.Width - 30;
                 // Text boxes flow left to right in as many columns as fit the panel width. For
                 // example, a 600 px panel and 150 px boxes give 4 columns, so OrderIndex 5 goes to
-                // column 1, row 1.
-                int columns = textPanel.Width / data.Text.Width;
+                // column 1, row 1. A panel narrower than one box still gives one column.
+                int columns = Math.Max(1, textPanel.Width / data.Text.Width);
                 data.Text.Location = new Point((data.OrderIndex % columns) * data.Text.Width, (data.OrderIndex / columns) * data.Text.Height);
             }
             settingsButton.Top = Height - 85;
@@ -124,10 +124,12 @@ namespace PelveFen {
 					// A negative wheel delta scrolls down by one graph height of 200 px. Text rows
 					// step by 60.
 					int scroll = graphPanel.VerticalScroll.Value - ((e.Delta < 0) ? (-200) : 200);
-					// Lower bound is clamped by hand, because assigning a negative scroll value
-					// throws.
+					// Both bounds are clamped by hand, because assigning a scroll value outside
+					// them throws.
 					if(0 > scroll) {
 						scroll = 0;
+					} else if(graphPanel.VerticalScroll.Maximum < scroll) {
+						scroll = graphPanel.VerticalScroll.Maximum;
 					}
 					graphPanel.VerticalScroll.Value = scroll;
 					graphPanel.VerticalScroll.Value = scroll;
@@ -137,6 +139,8 @@ namespace PelveFen {
 					int scroll = textPanel.VerticalScroll.Value - ((e.Delta < 0) ? (-60) : 60);
 					if(0 > scroll) {
 						scroll = 0;
+					} else if(textPanel.VerticalScroll.Maximum < scroll) {
+						scroll = textPanel.VerticalScroll.Maximum;
 					}
 					textPanel.VerticalScroll.Value = scroll;
 					textPanel.VerticalScroll.Value = scroll;
@@ -345,6 +349,15 @@ namespace PelveFen {
 				scanner.Dispose();
 			}
 			SerialComm.StopReadWrite();
+			// With no frame recorded there is nothing to replay, so the channels are dropped, as
+			// when none were listed.
+			if(0 == _timestamp.Count) {
+				this.Invoke(new Action(() => {
+					graphPanel.Controls.Clear();
+					textPanel.Controls.Clear();
+				}));
+				graphData = new GraphData[0];
+			}
 			if(InvokeRequired) {
 				this.Invoke(new Action(() => {
 					saveButton.Enabled = true;
@@ -370,8 +383,8 @@ namespace PelveFen {
 				graphData[i].Read = true;
 			}
 			mediaPanel.SetTime(TimeSpan.Zero);
-			// Throws if no frame arrived, because Last() needs at least one timestamp.
-			mediaPanel.TotalTime = _timestamp.Last();
+			// Zero when no frame arrived.
+			mediaPanel.TotalTime = _timestamp.LastOrDefault();
 		}
 
 		/// <summary>
@@ -536,7 +549,7 @@ namespace PelveFen {
 								graphData[i].Graph.Location = new Point(0, 200*i);
 								graphData[i].Graph.Size = new Size(graphPanel.Width - 30, 200);
 								textPanel.Controls.Add(graphData[i].Text);
-								int columns = textPanel.Width / graphData[i].Text.Width;
+								int columns = Math.Max(1, textPanel.Width / graphData[i].Text.Width);
 								graphData[i].Text.Location = new Point((i % columns) * graphData[i].Text.Width, (i / columns) * graphData[i].Text.Height);
 							}));
 						} else {
@@ -545,7 +558,7 @@ namespace PelveFen {
 							graphData[i].Graph.Location = new Point(0, 200*i);
 							graphData[i].Graph.Size = new Size(graphPanel.Width - 30, 200);
 							textPanel.Controls.Add(graphData[i].Text);
-							int columns = textPanel.Width / graphData[i].Text.Width;
+							int columns = Math.Max(1, textPanel.Width / graphData[i].Text.Width);
 							graphData[i].Text.Location = new Point((i % columns) * graphData[i].Text.Width, (i / columns) * graphData[i].Text.Height);
 						}
 					}
@@ -593,7 +606,7 @@ namespace PelveFen {
 								graphData[i].Graph.Location = new Point(0, 200*i);
 								graphData[i].Graph.Size = new Size(graphPanel.Width - 30, 200);
 								textPanel.Controls.Add(graphData[i].Text);
-								int columns = textPanel.Width / graphData[i].Text.Width;
+								int columns = Math.Max(1, textPanel.Width / graphData[i].Text.Width);
 								graphData[i].Text.Location = new Point((i % columns) * graphData[i].Text.Width, (i / columns) * graphData[i].Text.Height);
 							}));
 						} else {
@@ -602,7 +615,7 @@ namespace PelveFen {
 							graphData[i].Graph.Location = new Point(0, 200*i);
 							graphData[i].Graph.Size = new Size(graphPanel.Width - 30, 200);
 							textPanel.Controls.Add(graphData[i].Text);
-							int columns = textPanel.Width / graphData[i].Text.Width;
+							int columns = Math.Max(1, textPanel.Width / graphData[i].Text.Width);
 							graphData[i].Text.Location = new Point((i % columns) * graphData[i].Text.Width, (i / columns) * graphData[i].Text.Height);
 						}
 					}

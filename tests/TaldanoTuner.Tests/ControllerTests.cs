@@ -304,6 +304,18 @@ public class ControllerTests
             GraphData[] graphs = Dialogs.Get<GraphData[]>(dialog, "graphData");
             Assert.NotEmpty(graphs);
             Assert.All(graphs, graph => Assert.Equal(frames, graph.StoredValues.Count));
+            for (int i = 0; i < 10; i++)
+            {
+                Dialogs.Call(dialog, "panelScroll", null, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+            }
+            dialog.Width = 150;
+
+            // Stopped before a frame is recorded.
+            media.HitRec();
+            Dialogs.Call(dialog, "buttonClick", media.Controls.Find("rec", false).Single(), EventArgs.Empty);
+            Dialogs.Call(dialog, "buttonClick", media.Controls.Find("stop", false).Single(), EventArgs.Empty);
+            Dialogs.WaitFor(() => save.Enabled && !SerialComm.IsOpen());
+            Assert.All(Dialogs.Get<GraphData[]>(dialog, "graphData"), graph => Assert.NotEmpty(graph.StoredValues));
             dialog.Close();
         }
     }
