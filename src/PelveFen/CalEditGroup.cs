@@ -97,6 +97,8 @@ namespace PelveFen
             {
                 components.Dispose();
             }
+            // The shared manager outlives the panel, so it lets go of it here.
+            mgr.removeTableSetChangeListener(this);
             base.Dispose(disposing);
         }
         private void InitializeComponent(string UnitLabel)

@@ -59,6 +59,8 @@ namespace PelveFen
             {
                 components.Dispose();
             }
+            // The shared manager outlives the group, so it lets go of it here.
+            TableSetChangeMgr.getInstance().removeTableSetChangeListener(this);
             base.Dispose(disposing);
         }
         private void InitializeComponent(Boolean write)

@@ -111,8 +111,8 @@ namespace PelveFen
 
         private void valueChanged(Object sender, EventArgs e)
         {
-            String text = ((NumericUpDown)sender).ToString();
-            if (!(text.Contains(".0") || text.Contains(".5")))
+            // Checks the value itself for a whole or half step.
+            if (((NumericUpDown)sender).Value % 0.5M != 0)
             {
                 ((NumericUpDown)sender).Value = decimal.Round(((NumericUpDown)sender).Value * 2.0M, 0) / 2.0M;
             }

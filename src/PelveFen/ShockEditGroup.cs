@@ -126,9 +126,8 @@ namespace PelveFen
         /// </summary>
         private void valueChanged(object sender, EventArgs e)
         {
-            String s = ((NumericUpDown)sender).ToString();
-            // Checks the control's ToString text for a .0 or .5 ending.
-            if (!(s.Contains(".0") || s.Contains(".5")))
+            // Checks the value itself for a whole or half step.
+            if (((NumericUpDown)sender).Value % new decimal(0.5) != 0)
                 ((NumericUpDown)sender).Value = Decimal.Round(((NumericUpDown)sender).Value*new decimal(2.0), 0) / new decimal(2.0);
         }
         private void numEntry(object sender, EventArgs e)

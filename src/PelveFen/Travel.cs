@@ -134,12 +134,17 @@ namespace PelveFen
 
                         int index = 0;
                         String[] read = reader.getStringArray();
+                        // A reply that lacks one of the markers cannot be split, so the data is
+                        // left as it was.
+                        if (Array.IndexOf(read, "PI") < 0 || Array.IndexOf(read, "PJ") < 0 || Array.IndexOf(read, "PK") < 0 || Array.IndexOf(read, "PL") < 0)
+                        {
+                            MessageBox.Show("The reply from the device is incomplete.\nThe data was not changed.", "Read Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return;
+                        }
                         // The reply is split at the "PI", "PJ" and "PL" markers into four slices,
                         // one per wheel; each slice starts at its own marker, and the last runs to
                         // the end of the array.
                         index = Array.IndexOf(read, "PI", 0);
-                        // If the next marker is missing, IndexOf returns -1, the computed length
-                        // goes negative, and the array allocation throws.
                         String[] subArray = new String[Array.IndexOf(read, "PJ", index + 1) - index];
                         Array.Copy(read, index, subArray, 0, subArray.Length);
                         data[GUI.EditIndex].overwriteValues(0, subArray);

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Linq;
 using PelveFen;
 using Xunit;
 
@@ -24,5 +26,15 @@ public class CalTests
             data.fillEmpty();
             Assert.Equal(2000, data.Values[2, 32]);
         }
+    }
+
+    [Fact]
+    public void AClosedWindowsEditPanelNoLongerFollowsTableSetChanges()
+    {
+        GUI gui = new GUI();
+        CalEditGroup panel = Dialogs.Get<CalEditGroup>(gui.velTab, "calPanel");
+        gui.Dispose();
+        object manager = typeof(GUI).Assembly.GetType("PelveFen.TableSetChangeMgr").GetMethod("getInstance").Invoke(null, null);
+        Assert.DoesNotContain(panel, Dialogs.Get<IEnumerable>(manager, "listeners").Cast<object>());
     }
 }
