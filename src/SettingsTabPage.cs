@@ -294,6 +294,10 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
     /// still occupy their slot.
     /// </summary>
     public void vehicleChanged() {
+        // A set 0 that is already checked fires no CheckedChanged, so its handler is called here.
+        if(radioEdit[0].Checked) {
+            checkedEditChanged(radioEdit[0], EventArgs.Empty);
+        }
         radioEdit[0].Checked = true;
         radioDevice[0].Checked = true;
         // This assumes getTableSetNames returns at least NUM_TABLE_SETS entries.
