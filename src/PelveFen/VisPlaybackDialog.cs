@@ -125,11 +125,12 @@ namespace PelveFen {
 					// step by 60.
 					int scroll = graphPanel.VerticalScroll.Value - ((e.Delta < 0) ? (-200) : 200);
 					// Both bounds are clamped by hand, because assigning a scroll value outside
-					// them throws.
+					// them throws, and the highest value a user can reach shows the last graph at
+					// the bottom.
 					if(0 > scroll) {
 						scroll = 0;
-					} else if(graphPanel.VerticalScroll.Maximum < scroll) {
-						scroll = graphPanel.VerticalScroll.Maximum;
+					} else if(graphPanel.VerticalScroll.Maximum - graphPanel.VerticalScroll.LargeChange + 1 < scroll) {
+						scroll = graphPanel.VerticalScroll.Maximum - graphPanel.VerticalScroll.LargeChange + 1;
 					}
 					graphPanel.VerticalScroll.Value = scroll;
 					graphPanel.VerticalScroll.Value = scroll;
@@ -139,8 +140,8 @@ namespace PelveFen {
 					int scroll = textPanel.VerticalScroll.Value - ((e.Delta < 0) ? (-60) : 60);
 					if(0 > scroll) {
 						scroll = 0;
-					} else if(textPanel.VerticalScroll.Maximum < scroll) {
-						scroll = textPanel.VerticalScroll.Maximum;
+					} else if(textPanel.VerticalScroll.Maximum - textPanel.VerticalScroll.LargeChange + 1 < scroll) {
+						scroll = textPanel.VerticalScroll.Maximum - textPanel.VerticalScroll.LargeChange + 1;
 					}
 					textPanel.VerticalScroll.Value = scroll;
 					textPanel.VerticalScroll.Value = scroll;
