@@ -213,11 +213,11 @@ namespace PelveFen
 
         private bool isSetSaved()
         {
-            string[] strArray = new string[8];
+            string[] lastSetSave = new string[8];
             // Takes the eight entries starting at EditIndex * 8. For set 1 that means entries 8
             // through 15.
-            Array.Copy(lastSave, EditIndex * 8, strArray, 0, 8);
-            return strArray.SequenceEqual(currentSetSave());
+            Array.Copy(lastSave, EditIndex * 8, lastSetSave, 0, 8);
+            return lastSetSave.SequenceEqual(currentSetSave());
         }
 
         /// <summary>
@@ -228,39 +228,39 @@ namespace PelveFen
         /// </summary>
         private bool unloadFile(Scanner inFile)
         {
-            string[] strArray1 = new string[3];
-            string[] strArray2 = new string[3];
-            string[] strArray3 = new string[3];
-            string[] strArray4 = new string[3];
-            string[] strArray5 = new string[3];
-            string[] strArray6 = new string[3];
-            string[] strArray7 = new string[3];
-            string[] strArray8 = new string[3];
+            string[] gforceLines = new string[3];
+            string[] brakeLines = new string[3];
+            string[] accelLines = new string[3];
+            string[] speedLines = new string[3];
+            string[] steerLines = new string[3];
+            string[] calLines = new string[3];
+            string[] velLines = new string[3];
+            string[] travelLines = new string[3];
             // A copy of the text still to read, so that Retry reads the same data again.
             var scanner = new Scanner(inFile.PeekAll());
             var isNull = false;
             for (int index = 0; index < 3; ++index)
             {
-                try { strArray1[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray1[index] = new GForceData().ToStringSaveData(); isNull = true; }
-                try { strArray2[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray2[index] = new BrakeData().ToStringSaveData(); isNull = true; }
-                try { strArray3[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray3[index] = new AccelData().ToStringSaveData(); isNull = true; }
-                try { strArray4[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray4[index] = new SpeedData().ToStringSaveData(); isNull = true; }
-                try { strArray5[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray5[index] = new SteerData().ToStringSaveData(); isNull = true; }
-                try { strArray6[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray6[index] = new CalData(index).ToStringSaveData(); isNull = true; }
-                try { strArray7[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray7[index] = new VelData().ToStringSaveData(); isNull = true; }
-                try { strArray8[index] = inFile.NextLine(); }
-                catch (NullReferenceException) { strArray8[index] = new TravelData().ToStringSaveData(); isNull = true; }
+                try { gforceLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { gforceLines[index] = new GForceData().ToStringSaveData(); isNull = true; }
+                try { brakeLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { brakeLines[index] = new BrakeData().ToStringSaveData(); isNull = true; }
+                try { accelLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { accelLines[index] = new AccelData().ToStringSaveData(); isNull = true; }
+                try { speedLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { speedLines[index] = new SpeedData().ToStringSaveData(); isNull = true; }
+                try { steerLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { steerLines[index] = new SteerData().ToStringSaveData(); isNull = true; }
+                try { calLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { calLines[index] = new CalData(index).ToStringSaveData(); isNull = true; }
+                try { velLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { velLines[index] = new VelData().ToStringSaveData(); isNull = true; }
+                try { travelLines[index] = inFile.NextLine(); }
+                catch (NullReferenceException) { travelLines[index] = new TravelData().ToStringSaveData(); isNull = true; }
             }
-            string outputString;
-            try { outputString = inFile.NextLine(); }
-            catch (NullReferenceException) { outputString = new GOutData().ToStringSaveData(); }
+            string gOutLine;
+            try { gOutLine = inFile.NextLine(); }
+            catch (NullReferenceException) { gOutLine = new GOutData().ToStringSaveData(); }
             // Abort leaves every table unchanged. Retry starts over with the same text.
             // Ignore loads what was read, including the defaults.
             if (isNull)
@@ -284,144 +284,144 @@ namespace PelveFen
             {
                 try
                 {
-                    gforceTab.data[index] = new GForceData(new Scanner(strArray1[index]));
+                    gforceTab.data[index] = new GForceData(new Scanner(gforceLines[index]));
                     gforceTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var G = MessageBox.Show("The 'GForce " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (G == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'GForce " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (G == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    brakeTab.data[index] = new BrakeData(new Scanner(strArray2[index]));
+                    brakeTab.data[index] = new BrakeData(new Scanner(brakeLines[index]));
                     brakeTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var B = MessageBox.Show("The 'Brake " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (B == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Brake " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (B == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    accelTab.data[index] = new AccelData(new Scanner(strArray3[index]));
+                    accelTab.data[index] = new AccelData(new Scanner(accelLines[index]));
                     accelTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var A = MessageBox.Show("The 'Acceleration " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (A == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Acceleration " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (A == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    speedTab.data[index] = new SpeedData(new Scanner(strArray4[index]));
+                    speedTab.data[index] = new SpeedData(new Scanner(speedLines[index]));
                     speedTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var S = MessageBox.Show("The 'Speed " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (S == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Speed " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (S == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    steerTab.data[index] = new SteerData(new Scanner(strArray5[index]));
+                    steerTab.data[index] = new SteerData(new Scanner(steerLines[index]));
                     steerTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var J = MessageBox.Show("The 'Steering " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (J == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Steering " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (J == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    calTab.data[index] = new CalData(index, new Scanner(strArray6[index]));
+                    calTab.data[index] = new CalData(index, new Scanner(calLines[index]));
                     calTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var V = MessageBox.Show("The 'Calibration " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (V == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Calibration " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (V == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    velTab.data[index] = new VelData(new Scanner(strArray7[index]));
+                    velTab.data[index] = new VelData(new Scanner(velLines[index]));
                     velTab.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var V = MessageBox.Show("The 'Velocity " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (V == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Velocity " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (V == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
                 }
                 try
                 {
-                    velTab.travelGroup.data[index] = new TravelData(new Scanner(strArray8[index]));
+                    velTab.travelGroup.data[index] = new TravelData(new Scanner(travelLines[index]));
                     velTab.travelGroup.updateGrid();
                 }
                 catch (NullReferenceException)
                 {
-                    var T = MessageBox.Show("The 'Velocity " + index + "' data is corrupt.\nSome data may not be the same or readable.",
-                                            "Bad Data Warning",
-                                            MessageBoxButtons.AbortRetryIgnore,
-                                            MessageBoxIcon.Warning);
-                    if (T == DialogResult.Abort)
+                    var badDataAction = MessageBox.Show("The 'Velocity " + index + "' data is corrupt.\nSome data may not be the same or readable.",
+                                                        "Bad Data Warning",
+                                                        MessageBoxButtons.AbortRetryIgnore,
+                                                        MessageBoxIcon.Warning);
+                    if (badDataAction == DialogResult.Abort)
                         return false;
-                    else if (T == DialogResult.Retry)
+                    else if (badDataAction == DialogResult.Retry)
                     {
                         return unloadFile(scanner);
                     }
@@ -429,17 +429,17 @@ namespace PelveFen
             }
             try
             {
-                setTab.gOutGroup.setData(new GOutData(new Scanner(outputString)));
+                setTab.gOutGroup.setData(new GOutData(new Scanner(gOutLine)));
             }
             catch (NullReferenceException)
             {
-                var Q = MessageBox.Show("The 'GOut' data is corrupt.\nSome data may not be the same or readable.",
-                                        "Bad Data Warning",
-                                        MessageBoxButtons.AbortRetryIgnore,
-                                        MessageBoxIcon.Warning);
-                if (Q == DialogResult.Abort)
+                var badDataAction = MessageBox.Show("The 'GOut' data is corrupt.\nSome data may not be the same or readable.",
+                                                    "Bad Data Warning",
+                                                    MessageBoxButtons.AbortRetryIgnore,
+                                                    MessageBoxIcon.Warning);
+                if (badDataAction == DialogResult.Abort)
                     return false;
-                else if (Q == DialogResult.Retry)
+                else if (badDataAction == DialogResult.Retry)
                 {
                     return unloadFile(scanner);
                 }
@@ -590,11 +590,9 @@ namespace PelveFen
         public void menuVehicleTypeClick(Object sender, EventArgs e)
         {
             String vehicleTypeName = ((MenuItem)sender).Text;
-            VehicleChoiceManager vehicleMgr = VehicleChoiceManager.getInstance();
-
             // Picking the type that is already active does nothing. Otherwise the tables are reset
             // first, and the switch is dropped if the user cancels.
-            if (!vehicleMgr.getActiveVehicleTypeName().Equals(vehicleTypeName))
+            if (!vehMgr.getActiveVehicleTypeName().Equals(vehicleTypeName))
             {
                 if (performNewAction() == DialogResult.Cancel)
                 {
@@ -616,7 +614,7 @@ namespace PelveFen
                 }
                 // This runs after the tables are reset and the menu checks are set, and it
                 // notifies listeners such as vehicleChanged.
-                vehicleMgr.setActiveVehicleType(newVehicleType);
+                vehMgr.setActiveVehicleType(newVehicleType);
             }
         }
 
@@ -668,10 +666,9 @@ namespace PelveFen
                     {
                         try
                         {
-                            string t = FileUtils.readBin.ReadString();
                             // The file holds one compressed string, which is decompressed and then
                             // parsed line by line.
-                            if (unloadFile(new Scanner(FileUtils.Decompress(t))))
+                            if (unloadFile(new Scanner(FileUtils.Decompress(FileUtils.readBin.ReadString()))))
                             {
                                 curFile = ofd.FileName;
                                 Text = makeLocalGuiName(ApplicationConstants.TITLE_SEPARATOR + ofd.SafeFileName + ApplicationConstants.TITLE_SEPARATOR + vehMgr.getTableSetNames()[EditIndex]);
@@ -752,10 +749,7 @@ namespace PelveFen
             // both fail.
             if (!SerialComm.SettingsFromFile() && !SerialComm.SettingsDefault()) { return; }
 
-            FormStartPosition origin = FormStartPosition.Manual;
-            int x = this.Left;
-            int y = this.Top;
-            new SerialSettingsDialog() { StartPosition = origin, Left = x + 100, Top = y + 100 }.ShowDialog();
+            new SerialSettingsDialog() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.ShowDialog();
         }
 
         public void testPortMenuClick(object sender, EventArgs e)
@@ -765,17 +759,11 @@ namespace PelveFen
                 SerialComm.SettingsDefault();
             }
 
-            FormStartPosition origin = FormStartPosition.Manual;
-            int x = this.Left;
-            int y = this.Top;
-            new TestSerial() { StartPosition = origin, Left = x + 100, Top = y + 100 }.ShowDialog();
+            new TestSerial() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.ShowDialog();
         }
 
         public void writeAllMenuClick(object sender, EventArgs e)
         {
-            FormStartPosition origin = FormStartPosition.Manual;
-            int x = this.Left;
-            int y = this.Top;
             // Hands over all three sets of every table type, plus the single GOut table.
             new WritingDialog(
                 new GForce[] { gforceTab.data[0].Values, gforceTab.data[1].Values, gforceTab.data[2].Values },
@@ -787,7 +775,7 @@ namespace PelveFen
                 new Vel[] { velTab.data[0].Values, velTab.data[1].Values, velTab.data[2].Values },
                 new Travel[] { velTab.travelGroup.data[0].Values, velTab.travelGroup.data[1].Values, velTab.travelGroup.data[2].Values },
                 setTab.gOutGroup.data.Values
-                ) { StartPosition = origin, Left = x + 100, Top = y + 100 }.ShowDialog();
+                ) { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.ShowDialog();
         }
 
         public void readAllMenuClick(object sender, EventArgs e)
@@ -968,14 +956,14 @@ namespace PelveFen
             }
         }
 
-        private String[] getMessage(int MessageCount)
+        private String[] getMessage(int messageCount)
         {
             string totalMessage = "";
             int counter = 0;
-            // Reads one character at a time until the buffer holds 2 * MessageCount '*' marks,
+            // Reads one character at a time until the buffer holds 2 * messageCount '*' marks,
             // since each packet is framed as "*packet*". After about 5000 reads without enough
             // marks it throws, and the callers below show that exception's message.
-            while ((totalMessage += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount) //Multiply by 2 for packet count. Format: "*packet*packet*packet*"
+            while ((totalMessage += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * messageCount) //Multiply by 2 for packet count. Format: "*packet*packet*packet*"
             {
                 if (++counter > 5000)
                 {
@@ -1040,20 +1028,14 @@ namespace PelveFen
         public void switchInputMenuClick(object sender, EventArgs e)
         {
             if (!SerialComm.SettingsFromFile() && !SerialComm.SettingsDefault()) { return; }
-            FormStartPosition origin = FormStartPosition.Manual;
-            int x = this.Left;
-            int y = this.Top;
-            new SwitchSelectDialog() { StartPosition = origin, Left = x + 100, Top = y + 100 }.ShowDialog();
+            new SwitchSelectDialog() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.ShowDialog();
         }
 
         public void recordMenuClick(object sender, EventArgs e)
         {
             if (!SerialComm.SettingsFromFile() && !SerialComm.SettingsDefault()) { return; }
-            FormStartPosition origin = FormStartPosition.Manual;
-            int x = this.Left;
-            int y = this.Top;
             // This dialog is modeless, unlike the other tool dialogs.
-            new VisPlaybackDialog() { StartPosition = origin, Left = x + 100, Top = y + 100 }.Show();
+            new VisPlaybackDialog() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.Show();
         }
 
         private void keyUp(object sender, KeyEventArgs e)
