@@ -35,7 +35,7 @@ namespace PelveFen
 				// IndexOutOfRangeException, which the catch below reports.
 				serialPort.PortName = SerialPort.GetPortNames()[0];
 			}
-			catch (IndexOutOfRangeException iExcept)
+			catch (IndexOutOfRangeException)
 			{
 				MessageBox.Show("No port could be found.\n" +
 								 "Please check your hardware to\n"+
@@ -97,7 +97,7 @@ namespace PelveFen
 
                     return true;
                 }
-                catch (Exception nExcept)
+                catch (Exception)
                 {
 					MessageBox.Show("The port_config.bin file is corrupted.\n" +
 									 "Settings may be wrong because of this.", "File Read Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -154,9 +154,9 @@ namespace PelveFen
 			return serialPort.BytesToRead > 0 ? serialPort.ReadExisting() : "";
 		}
 
-		public static String ReadIn(int Timeout)
+		public static String ReadIn(int timeout)
 		{
-			SerialComm.Sleep(Timeout);
+			SerialComm.Sleep(timeout);
 			return ReadIn();
 		}
 
@@ -201,11 +201,11 @@ namespace PelveFen
         /// Busy-wait on a Stopwatch rather than Thread.Sleep, so the calling thread spins the whole
         /// time.
         /// </summary>
-        public static void Sleep(long miliseconds)
+        public static void Sleep(long milliseconds)
         {
             Stopwatch st = new Stopwatch();
             st.Start();
-            do { } while (st.ElapsedMilliseconds < miliseconds);
+            do { } while (st.ElapsedMilliseconds < milliseconds);
             st.Stop();
         }
 
@@ -284,22 +284,22 @@ namespace PelveFen
 			{
 				serialPort.Open();
 			}
-			catch (System.IO.IOException ioExcept)
+			catch (System.IO.IOException)
 			{
 				MessageBox.Show("Port cannot be found or not set properly.\n" +
 								 "Please try to reset the port settings.", "Port Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
-			catch (UnauthorizedAccessException uExcept)
+			catch (UnauthorizedAccessException)
 			{
 				MessageBox.Show("Port is currently in use.\n" +
 								 "Please terminate anything\n" +
 								 "that is using the port.", "Port Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
-			catch (Exception Except)
+			catch (Exception except)
 			{
-				MessageBox.Show(Except.Message, "Port Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(except.Message, "Port Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 
