@@ -11,7 +11,7 @@ namespace PelveFen {
 		private string[] sendArray;
 		private string[] receiveArray;
 
-		private int pro;
+		private int commandIndex;
 
 		private bool aborted;
 		private bool writing;
@@ -60,7 +60,7 @@ namespace PelveFen {
 
 		/********************************************
 		 * Constructor for custom commands.
-		 * Recieves an integer that specifies
+		 * Receives an integer that specifies
 		 * which command to read, or a special
 		 * case, and returns. Opens a ReadingDialog
 		 * window to read the device
@@ -225,45 +225,45 @@ namespace PelveFen {
 		}
 
 		//Determines if the specific command was completed
-		private bool isReading(string sent, string recieved) {
+		private bool isReading(string sent, string received) {
 			if (sent.Contains('*')) //Reading done with "*" always get/pull multiple values
-				return !recieved.Contains('+');
+				return !received.Contains('+');
 			else if (sent.Contains('P')) { //Reading done with "P"  always get only one page config register 
 				switch (sent) {
 				case "P0":
-					return !recieved.Contains(Cal.PageOffset[0].ToString("X4"));
+					return !received.Contains(Cal.PageOffset[0].ToString("X4"));
 				case "P1":
-					return !recieved.Contains(Cal.PageOffset[1].ToString("X4"));
+					return !received.Contains(Cal.PageOffset[1].ToString("X4"));
 				case "P2":
-					return !recieved.Contains(Cal.PageOffset[2].ToString("X4"));
+					return !received.Contains(Cal.PageOffset[2].ToString("X4"));
 				case "P3":
-					return !recieved.Contains(Cal.PageOffset[3].ToString("X4"));
+					return !received.Contains(Cal.PageOffset[3].ToString("X4"));
 				case "P4":
 					// Fixed offsets for pages P4 to PA and PN, formatted like the others. 320
 					// becomes "0140".
-					return !recieved.Contains(320.ToString("X4"));
+					return !received.Contains(Brake.PageOffset.ToString("X4"));
 				case "P5":
-					return !recieved.Contains(368.ToString("X4"));
+					return !received.Contains(Accel.PageOffset.ToString("X4"));
 				case "P6":
-					return !recieved.Contains(416.ToString("X4"));
+					return !received.Contains(Speed.PageOffset.ToString("X4"));
 				case "P7":
-					return !recieved.Contains(464.ToString("X4"));
+					return !received.Contains(Steer.PageOffset.ToString("X4"));
 				case "P8":
-					return !recieved.Contains(512.ToString("X4"));
+					return !received.Contains(GForce.PageOffset.ToString("X4"));
 				case "P9":
-					return !recieved.Contains(768.ToString("X4"));
+					return !received.Contains(GForce.SecondPageOffset.ToString("X4"));
 				case "PA":
-					return !recieved.Contains(1008.ToString("X4"));
+					return !received.Contains(Switch.PageOffset.ToString("X4"));
 				case "PE":
-					return !recieved.Contains(Vel.PageOffset[0].ToString("X4"));
+					return !received.Contains(Vel.PageOffset[0].ToString("X4"));
 				case "PF":
-					return !recieved.Contains(Vel.PageOffset[1].ToString("X4"));
+					return !received.Contains(Vel.PageOffset[1].ToString("X4"));
 				case "PG":
-					return !recieved.Contains(Vel.PageOffset[2].ToString("X4"));
+					return !received.Contains(Vel.PageOffset[2].ToString("X4"));
 				case "PH":
-					return !recieved.Contains(Vel.PageOffset[3].ToString("X4"));
+					return !received.Contains(Vel.PageOffset[3].ToString("X4"));
 				case "PN":
-					return !recieved.Contains(3056.ToString("X4"));
+					return !received.Contains(GOut.PageOffset.ToString("X4"));
 				default:
 					return false;
 				}
@@ -271,11 +271,11 @@ namespace PelveFen {
 				switch (sent) {
 				case "O1":
 					// O1, O2 and O3 expect the base offsets 0000, 0400 and 0800, one per device.
-					return !recieved.Contains("0000");
+					return !received.Contains("0000");
 				case "O2":
-					return !recieved.Contains("0400");
+					return !received.Contains("0400");
 				case "O3":
-					return !recieved.Contains("0800");
+					return !received.Contains("0800");
 				default:
 					return false;
 				}
@@ -288,8 +288,7 @@ namespace PelveFen {
 			countLabel.Text = "Completed " + 0 + " of " + (this.sendArray.Length);
 
 			if (!SerialComm.SettingsFromFile()) {
-                    bool result2 = SerialComm.SettingsDefault();
-                    if (!result2)
+                    if (!SerialComm.SettingsDefault())
                     {
 					abortButton.Enabled = false;
 					doneButton.Enabled = true;
@@ -298,8 +297,7 @@ namespace PelveFen {
 					return;
 				}
 			}
-            bool result1 = SerialComm.StartReadWrite();
-            if (result1)
+            if (SerialComm.StartReadWrite())
             {
 				// Set before the worker starts and cleared in runWorkerCompleted. formClosing reads
 				// it to block closing in between.
@@ -364,22 +362,22 @@ namespace PelveFen {
 			// Each command is sent up to 5 times; after each send the reply is topped up one read
 			// at a time, for at most 1000 extra reads, while isReading says it is still
 			// incomplete. A command that never succeeds stops the whole run.
-			for (pro = 0; pro < this.sendArray.Length && !e.Cancel; pro++) {
+			for (commandIndex = 0; commandIndex < this.sendArray.Length && !e.Cancel; commandIndex++) {
                 bool success = false;
 				for (int j = 0; j < 5 && !success; j++) {
-					string recieved;
-					SerialComm.WriteOutLine(this.sendArray[pro], 1);
-					recieved = SerialComm.ReadIn(10);
-					for (int a = 0; a < 1000 && isReading(this.sendArray[pro], recieved); recieved += SerialComm.ReadIn(1), a++) ;
+					string received;
+					SerialComm.WriteOutLine(this.sendArray[commandIndex], 1);
+					received = SerialComm.ReadIn(10);
+					for (int a = 0; a < 1000 && isReading(this.sendArray[commandIndex], received); received += SerialComm.ReadIn(1), a++) ;
 
-					if (recieved.Contains('+')) {
+					if (received.Contains('+')) {
 						// The value is the 4 characters just before the last '+'. For a reply
 						// ending "...12AB+" this stores "12AB". A '+' at index below 4 makes
 						// Substring throw, and runWorkerCompleted then ends the read as aborted.
-						this.receiveArray[pro] = recieved.Substring(recieved.LastIndexOf('+') - 4, 4);
+						this.receiveArray[commandIndex] = received.Substring(received.LastIndexOf('+') - 4, 4);
 						success = true;
-					} else if (this.sendArray[pro].Contains('P') || this.sendArray[pro].Contains('O')) {
-						this.receiveArray[pro] = this.sendArray[pro];
+					} else if (this.sendArray[commandIndex].Contains('P') || this.sendArray[commandIndex].Contains('O')) {
+						this.receiveArray[commandIndex] = this.sendArray[commandIndex];
 						success = true;
 					} else {
 						success = false;
@@ -401,7 +399,7 @@ namespace PelveFen {
 				} else {
 					// Percent is rounded down from the commands done so far. With 40 commands,
 					// after the 3rd it reports 300 / 40 = 7.
-					worker.ReportProgress((100 * (pro + 1)) / this.sendArray.Length);
+					worker.ReportProgress((100 * (commandIndex + 1)) / this.sendArray.Length);
 				}
 
 			} //End For Loop
@@ -416,12 +414,12 @@ namespace PelveFen {
 		private void progressChanged(Object sender, System.ComponentModel.ProgressChangedEventArgs e) {
 			readProgress.Value = e.ProgressPercentage;
 
-			// pro is written by the worker while this runs on the UI thread, so it may already
-			// point one past the finished command. The bounds check keeps the index valid once pro
-			// reaches the end.
-			if (this.pro < this.sendArray.Length)
-				sendingLabel.Text = "Getting " + this.sendArray[this.pro];
-			countLabel.Text = "Completed: " + this.pro + " of " + (this.sendArray.Length);
+			// commandIndex is written by the worker while this runs on the UI thread, so it may
+			// already point one past the finished command. The bounds check keeps the index valid
+			// once commandIndex reaches the end.
+			if (this.commandIndex < this.sendArray.Length)
+				sendingLabel.Text = "Getting " + this.sendArray[this.commandIndex];
+			countLabel.Text = "Completed: " + this.commandIndex + " of " + (this.sendArray.Length);
 			this.Text = "Reading... " + e.ProgressPercentage + " %";
 		}
 

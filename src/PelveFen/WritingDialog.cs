@@ -18,7 +18,7 @@ namespace PelveFen
         private String[] sendArray, receiveArray,
                             sendCheckArray,receiveCheckArray;
         private Boolean writing;
-        private Int32 pro;
+        private Int32 commandIndex;
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.ProgressBar writeProgress;
         private System.Windows.Forms.GroupBox progressGroup;
@@ -86,7 +86,7 @@ namespace PelveFen
             // command.
             for (int i = 0; i < 3; i++)
             {
-                lstReceive.Add("" + (400 * i).ToString("D4"));
+                lstReceive.Add((400 * i).ToString("D4"));
                 lstReceive.AddRange(valuesCal[i].receiveSetArray(0));
                 lstReceive.AddRange(valuesCal[i].receiveSetArray(1));
                 lstReceive.AddRange(valuesCal[i].receiveSetArray(2));
@@ -161,7 +161,7 @@ namespace PelveFen
             // Expected read-back replies, in the same order as lstSendCheck.
             for (int i = 0; i < 3; i++)
             {
-                lstReceiveCheck.Add("" + (400 * i).ToString("D4"));
+                lstReceiveCheck.Add((400 * i).ToString("D4"));
                 lstReceiveCheck.AddRange(valuesCal[i].receiveGetArray(0));
                 lstReceiveCheck.AddRange(valuesCal[i].receiveGetArray(1));
                 lstReceiveCheck.AddRange(valuesCal[i].receiveGetArray(2));
@@ -209,7 +209,7 @@ namespace PelveFen
             List<String> lstSend = new List<string>();
 
             // The select command and its reply both come from DeviceIndex, and they must match the
-            // ones at lines 225, 257 and 289.
+            // ones in the other three lists below.
             lstSend.Add("O" + (GUI.DeviceIndex + 1));
             lstSend.AddRange(valuesCal.sendSetArray(0));
             lstSend.AddRange(valuesCal.sendSetArray(1));
@@ -242,7 +242,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(valuesCal.receiveSetArray(0));
             lstReceive.AddRange(valuesCal.receiveSetArray(1));
             lstReceive.AddRange(valuesCal.receiveSetArray(2));
@@ -306,7 +306,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(valuesCal.receiveGetArray(0));
             lstReceiveCheck.AddRange(valuesCal.receiveGetArray(1));
             lstReceiveCheck.AddRange(valuesCal.receiveGetArray(2));
@@ -358,7 +358,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(0));
             lstReceive.AddRange(values.receiveSetArray(1));
             lstReceive.AddRange(values.receiveSetArray(2));
@@ -379,7 +379,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(0));
             lstReceiveCheck.AddRange(values.receiveGetArray(1));
             lstReceiveCheck.AddRange(values.receiveGetArray(2));
@@ -404,7 +404,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(0));
             lstReceive.AddRange(values.receiveSetArray(1));
             lstReceive.AddRange(values.receiveSetArray(2));
@@ -425,7 +425,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(0));
             lstReceiveCheck.AddRange(values.receiveGetArray(1));
             lstReceiveCheck.AddRange(values.receiveGetArray(2));
@@ -450,7 +450,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(0));
             lstReceive.AddRange(values.receiveSetArray(1));
             lstReceive.AddRange(values.receiveSetArray(2));
@@ -471,7 +471,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(0));
             lstReceiveCheck.AddRange(values.receiveGetArray(1));
             lstReceiveCheck.AddRange(values.receiveGetArray(2));
@@ -497,7 +497,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(index));
 
             receiveArray = lstReceive.ToArray();
@@ -512,7 +512,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(index));
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -531,7 +531,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(index));
 
             receiveArray = lstReceive.ToArray();
@@ -546,7 +546,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(index));
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -565,7 +565,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray(index));
 
             receiveArray = lstReceive.ToArray();
@@ -580,7 +580,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray(index));
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -602,7 +602,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray());
 
             receiveArray = lstReceive.ToArray();
@@ -617,7 +617,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray());
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -636,7 +636,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray());
 
             receiveArray = lstReceive.ToArray();
@@ -650,7 +650,7 @@ namespace PelveFen
             sendCheckArray = lstSendCheck.ToArray();
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray());
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -669,7 +669,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray());
 
             receiveArray = lstReceive.ToArray();
@@ -684,7 +684,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray());
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -703,7 +703,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray());
 
             receiveArray = lstReceive.ToArray();
@@ -718,7 +718,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray());
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -737,7 +737,7 @@ namespace PelveFen
 
             List<String> lstReceive = new List<string>();
 
-            lstReceive.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceive.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceive.AddRange(values.receiveSetArray());
 
             receiveArray = lstReceive.ToArray();
@@ -752,7 +752,7 @@ namespace PelveFen
 
 
             List<String> lstReceiveCheck = new List<string>();
-            lstReceiveCheck.Add("" + (GUI.DeviceIndex * 400).ToString("D4"));
+            lstReceiveCheck.Add((GUI.DeviceIndex * 400).ToString("D4"));
             lstReceiveCheck.AddRange(values.receiveGetArray());
 
             receiveCheckArray = lstReceiveCheck.ToArray();
@@ -922,7 +922,7 @@ namespace PelveFen
         {
             // One setting per pass. The loop stops at the next setting once e.Cancel is set,
             // whether by an abort, a timeout or a failed setting.
-            for (pro = 0; pro < sendArray.Length && !e.Cancel; pro++)
+            for (commandIndex = 0; commandIndex < sendArray.Length && !e.Cancel; commandIndex++)
             {
                 Boolean success = false;
 
@@ -931,16 +931,16 @@ namespace PelveFen
                 // are found.
                 for (Int32 attempt = 0; attempt < 5 && !success; attempt++)
                 {
-                    SerialComm.WriteOutLine(sendArray[pro],1);
+                    SerialComm.WriteOutLine(sendArray[commandIndex],1);
                     String read = SerialComm.ReadIn(1);
                     // Input builds up over 1 + 10000 ReadIn calls at most. Contains is used
                     // because the expected reply can sit anywhere in the gathered text, after
                     // echoes or other output.
-                    for (int i = 0; i < 10000 && !read.Contains(receiveArray[pro]); i++)
+                    for (int i = 0; i < 10000 && !read.Contains(receiveArray[commandIndex]); i++)
                     {
                         read += SerialComm.ReadIn(1);
                     }
-                    if (read.Contains(receiveArray[pro]))
+                    if (read.Contains(receiveArray[commandIndex]))
                     {
                         success = true;
                     }
@@ -959,13 +959,13 @@ namespace PelveFen
                     // leaves success false, so the next attempt sends the setting again.
                     if (success)
                     {
-                        SerialComm.WriteOutLine(sendCheckArray[pro],1);
+                        SerialComm.WriteOutLine(sendCheckArray[commandIndex],1);
                         read = SerialComm.ReadIn(1);
-                        for (int i = 0; i < 10000 && !read.Contains(receiveCheckArray[pro]); i++)
+                        for (int i = 0; i < 10000 && !read.Contains(receiveCheckArray[commandIndex]); i++)
                         {
                             read += SerialComm.ReadIn(1);
                         }
-                        if (read.Contains(receiveCheckArray[pro]))
+                        if (read.Contains(receiveCheckArray[commandIndex]))
                         {
                             success = true;
                         }
@@ -992,8 +992,7 @@ namespace PelveFen
                 {
                     // Integer percentage of settings done. For example, after the 3rd of 12
                     // commands it is 100 * 3 / 12 = 25, and the last command always gives 100.
-                    Int32 progress = 100 * (pro + 1) / sendArray.Length;
-                    worker.ReportProgress(progress);
+                    worker.ReportProgress(100 * (commandIndex + 1) / sendArray.Length);
                 }
             }
 
@@ -1010,13 +1009,13 @@ namespace PelveFen
         private void progressChanged(object sender, ProgressChangedEventArgs e)
         {
             writeProgress.Value = e.ProgressPercentage;
-            // pro is changed on the worker thread and may already equal sendArray.Length when this
-            // runs, so it is checked before use as an index.
-            if (pro < sendArray.Length)
+            // commandIndex is changed on the worker thread and may already equal sendArray.Length
+            // when this runs, so it is checked before use as an index.
+            if (commandIndex < sendArray.Length)
             {
-                sendingLabel.Text = "Sending " + sendArray[pro];
+                sendingLabel.Text = "Sending " + sendArray[commandIndex];
             }
-            countLabel.Text = "Completed: " + pro + " of " + sendArray.Length;
+            countLabel.Text = "Completed: " + commandIndex + " of " + sendArray.Length;
             Text = "Writing... " + e.ProgressPercentage + " %";
         }
 
