@@ -104,24 +104,20 @@ namespace PelveFen
 					bool done = false;
 					// Switch n goes to bit n%16 of Data[n/16]. Example: switch 18 sets bit 2 of
 					// Data[1]. Only the first 128 switches fit.
-					for (int i=0; i<8; i++)
+					for (int i=0; i<Switch.Length; i++)
 					{
-						for (int j=0; j<16; j++)
+						for (int j=0; j<Switch.Bits; j++)
 						{
-							if (i*16+j>=Names.Length)
+							if (i*Switch.Bits+j>=switchNodes.Length)
 							{
 								done = true;
 								break;
 							}
-							if (Names[i*16+j].Checked)
+							if (switchNodes[i*Switch.Bits+j].Checked)
 								writeswitch.Data[i] += (ushort) (1 << j);
 						}
 						if (done) break;
 					}
-					writeswitch.receiveGetArray();
-					writeswitch.receiveSetArray();
-					writeswitch.sendGetArray();
-					writeswitch.sendSetArray();
 					WritingDialog wdlg = new WritingDialog(writeswitch);
 					wdlg.StartPosition = FormStartPosition.Manual;
 					wdlg.Left = Left+100;
@@ -207,7 +203,7 @@ namespace PelveFen
 			this.reloadButton = new System.Windows.Forms.Button();
 			this.settingsButton = new System.Windows.Forms.Button();
 			selectTree = new TreeViewF();
-			Names = new TreeNode[0];
+			switchNodes = new TreeNode[0];
 			this.SuspendLayout();
 
 			//
@@ -257,7 +253,7 @@ namespace PelveFen
 		}
 		#endregion
 
-		TreeNode[] Names;
+		TreeNode[] switchNodes;
 
 		/// <summary>
 		/// Runs on a worker thread; every control access goes through Invoke when required. Each
@@ -279,19 +275,19 @@ namespace PelveFen
 					}
 					line.Append(s);
 					line.Next('*');
-					Names=new TreeNode[line.NextInt()];
-					for (int i=0; i<Names.Length; i++)
+					switchNodes=new TreeNode[line.NextInt()];
+					for (int i=0; i<switchNodes.Length; i++)
 					{
 						line.NextInt();
 						line.NextInt();
 						line.NextInt();
-						Names[i] = new TreeNode(line.Next().Replace('_',' '));
+						switchNodes[i] = new TreeNode(line.Next().Replace('_',' '));
 					}
 					// The "d" reply has the group count, then per group a '*', a name and 8 hex words
 					// of member bits.
 					SerialComm.WriteOutLine("d",1);
 					s = "";
-					line = new Scanner("");;
+					line = new Scanner("");
 					while (!(s=SerialComm.ReadIn(1)).Contains(">"))
 					{
 						line.Append(s);
@@ -303,7 +299,7 @@ namespace PelveFen
 					// The default group index equals groups.Length, the slot "Other" takes when
 					// appended after the groups. The byte type limits this to fewer than 256 groups. A
 					// switch listed in several groups lands in the last one.
-					byte[] groupIndex = new byte[Names.Length];
+					byte[] groupIndex = new byte[switchNodes.Length];
 					for (int i=0; i<groupIndex.Length; i++)
 						groupIndex[i] = (byte) groups.Length;
 					for (int i=0; i<groups.Length; i++)
@@ -311,20 +307,20 @@ namespace PelveFen
 						line.Next('*');
 						groups[i] = new TreeNode(line.Next().Replace('_',' '));
 						// find switch membership
-						for (int j=0; j<8; j++)
+						for (int j=0; j<Switch.Length; j++)
 						{
 							bool done = false;
-							ushort tmp = Convert.ToUInt16(line.Next(),16);
-							for (int k=0; k<16; k++)
+							ushort word = Convert.ToUInt16(line.Next(),16);
+							for (int k=0; k<Switch.Bits; k++)
 							{
-								if (j*16+k>=Names.Length)
+								if (j*Switch.Bits+k>=switchNodes.Length)
 								{
 									done=true;
 									break;
 								}
-								if ((tmp & (1 << k)) !=0)
+								if ((word & (1 << k)) !=0)
 								{
-									groupIndex[j*16+k] = (byte)i;
+									groupIndex[j*Switch.Bits+k] = (byte)i;
 								}
 							}
 							if (done) break;
@@ -358,9 +354,9 @@ namespace PelveFen
 					{
 						// Invoke runs synchronously, so the lambda sees the current i.
 						if (InvokeRequired)
-							Invoke(new Action(() => selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i])));
+							Invoke(new Action(() => selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(switchNodes[i])));
 						else
-							selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(Names[i]);
+							selectTree.Nodes[0].Nodes[groupIndex[i]].Nodes.Add(switchNodes[i]);
 					}
 
 					// The "t" reply holds the current switch states as 8 hex words after the 't'. The
@@ -376,22 +372,22 @@ namespace PelveFen
 					line.Append(s);
 					line.Next('t');
 					bool finish = false;
-					for (int i=0; i<8; i++)
+					for (int i=0; i<Switch.Length; i++)
 					{
-						ushort tmp = Convert.ToUInt16(line.Next(),16);
-						for (int j=0; j<16; j++)
+						ushort word = Convert.ToUInt16(line.Next(),16);
+						for (int j=0; j<Switch.Bits; j++)
 						{
-							if (i*16+j>=Names.Length)
+							if (i*Switch.Bits+j>=switchNodes.Length)
 							{
 								finish = true;
 								break;
 							}
-							if ((tmp & (1 << j))!=0)
+							if ((word & (1 << j))!=0)
 							{
 								if (InvokeRequired)
-									Invoke(new Action(() => Names[i*16+j].Checked = true));
+									Invoke(new Action(() => switchNodes[i*Switch.Bits+j].Checked = true));
 								else
-									Names[i*16+j].Checked = true;
+									switchNodes[i*Switch.Bits+j].Checked = true;
 							}
 						}
 						if (finish)
@@ -403,16 +399,16 @@ namespace PelveFen
 					// A reply that cannot be taken apart closes the port and loads no switches, as when
 					// the port does not open, so Reload and Settings come back and the dialog can close.
 					SerialComm.StopReadWrite();
-					Names = new TreeNode[0];
+					switchNodes = new TreeNode[0];
 				}
 			}
 			else
 			{
 				// With no switches loaded, Set stays disabled and only Reload and Settings come
 				// back.
-				Names = new TreeNode[0];
+				switchNodes = new TreeNode[0];
 			}
-			if (Names.Length!=0)
+			if (switchNodes.Length!=0)
 			{
 				if (InvokeRequired)
 					Invoke(new Action(() => setButton.Enabled = true));

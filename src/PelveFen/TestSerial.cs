@@ -121,8 +121,7 @@ namespace PelveFen
                     {
                         if (SerialComm.SettingsFromFile() || SerialComm.SettingsDefault())
                         {
-                            SerialSettingsDialog maker = new SerialSettingsDialog() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 };
-                            maker.ShowDialog();
+                            new SerialSettingsDialog() { StartPosition = FormStartPosition.Manual, Left = Left + 100, Top = Top + 100 }.ShowDialog();
                         }
                     }
                     break;

@@ -91,8 +91,8 @@ namespace PelveFen {
         public bool getActiveVehicleHasDriveline() {
             // Index 2 is the third table-set name; both shown vehicles use "Chassis Track", so
             // this returns false for them.
-            String subIfBelowName = currVehicleVals.getTableSetNames()[2];
-            return ("Driveline".Equals(subIfBelowName));
+            String thirdSetName = currVehicleVals.getTableSetNames()[2];
+            return ("Driveline".Equals(thirdSetName));
         }
 
         public bool getActiveVehicleHasGOut() {
