@@ -148,8 +148,8 @@ namespace Fentavio
             if (lines != null && heights != null)
             {
                 // If the last X or last height is zero the ratio is infinite or NaN.
-                double multiX = (double)Width / (double)lines[0].Last().X;
-                double multiY = (double)Height / (double)heights.Last();
+                double multiX = (double)Width / lines[0].Last().X;
+                double multiY = (double)Height / heights.Last();
                 for (int d = 0; d < 4; d++)
                 {
                     for (int i = 0; i < lines[0].Length; i++)

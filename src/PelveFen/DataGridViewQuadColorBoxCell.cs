@@ -81,9 +81,9 @@ namespace PelveFen
                 throw new IndexOutOfRangeException("Index must be between 0 and 200");
 
             // Maps 0 to white and 200 to black; 100 gives 255 - 127 = 128 on each channel.
-            return Color.FromArgb(255 - (int)(index) * 255 / 200,
-                255 - (int)(index) * 255 / 200,
-                255 - (int)(index) * 255 / 200);
+            return Color.FromArgb(255 - index * 255 / 200,
+                255 - index * 255 / 200,
+                255 - index * 255 / 200);
         }
     }
     /// <summary>
@@ -93,23 +93,19 @@ namespace PelveFen
     {
         public DataGridViewQuadColorBoxColumn() : base()
         {
-            DataGridViewQuadColorBoxCell c = new DataGridViewQuadColorBoxCell();
-            this.CellTemplate = c;
+            this.CellTemplate = new DataGridViewQuadColorBoxCell();
         }
         public DataGridViewQuadColorBoxColumn(Color c)
         {
-            DataGridViewQuadColorBoxCell cell = new DataGridViewQuadColorBoxCell(c);
-            this.CellTemplate = cell;
+            this.CellTemplate = new DataGridViewQuadColorBoxCell(c);
         }
         public DataGridViewQuadColorBoxColumn(byte LeftTop, byte RightTop, byte LeftBottom, byte RightBottom)
         {
-            DataGridViewQuadColorBoxCell cell = new DataGridViewQuadColorBoxCell(LeftTop, RightTop, LeftBottom, RightBottom);
-            this.CellTemplate = cell;
+            this.CellTemplate = new DataGridViewQuadColorBoxCell(LeftTop, RightTop, LeftBottom, RightBottom);
         }
         public DataGridViewQuadColorBoxColumn(byte[] values)
         {
-            DataGridViewQuadColorBoxCell cell = new DataGridViewQuadColorBoxCell(values);
-            this.CellTemplate = cell;
+            this.CellTemplate = new DataGridViewQuadColorBoxCell(values);
         }
     }
     /// <summary>

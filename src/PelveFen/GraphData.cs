@@ -19,13 +19,13 @@ namespace PelveFen
         private int _frontindex;
         private bool _write;
 
-        public GraphData(int Min, int Max, int Int = 10, String Title = "", bool WriteOnly = true, int Pos = -1)
+        public GraphData(int Min, int Max, int Intervals = 10, String Title = "", bool WriteOnly = true, int Pos = -1)
         {
             Text = new RealTimeText();
             Text.Title = Title;
             Graph = new RealTimeGraph();
             Graph.GraphBox.Range = new Interval(Min, Max);
-            Graph.GraphBox.Intervals = Int;
+            Graph.GraphBox.Intervals = Intervals;
 	    // The window width is fixed at 30 ticks. FrontIndex and Prev use it to decide how many
 	    // earlier samples to load or which one to drop.
 	    Graph.GraphBox.TickCount = 30;

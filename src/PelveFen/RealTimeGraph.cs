@@ -85,15 +85,15 @@ namespace PelveFen {
 			set {
 				// Repaints only when the fitted text actually changes. _value starts as "" so that
 				// the first compare has a string to use.
-				string temp = this._value;
+				string oldValue = this._value;
 				this._value = value.Length > 5 ? value.Substring(0, 6) : ("      " + value).Substring(value.Length, 6);
-				if (!temp.Equals(this._value))
+				if (!oldValue.Equals(this._value))
 					this.Invalidate();
 			}
 		}
 
 		//Custom callback for Labels
-		public EventHandler LableClick {
+		public EventHandler LabelClick {
 			// Each assignment adds one more handler to all three labels; nothing is ever removed.
 			set {
 				this.title.Click += value;

@@ -367,7 +367,7 @@ namespace PelveFen
 			// The grid is rebuilt on every paint so it matches the current Width and Height after
 			// a resize.
 			_gridimage = GetGrid();
-			e.Graphics.DrawImage(GetGrid(),0,0);
+			e.Graphics.DrawImage(_gridimage,0,0);
 
 			Pen pen = new Pen(_linecolor,_linethickness);
 			for (int i=0; i<TickCount-1; i++)

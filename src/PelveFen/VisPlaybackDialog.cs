@@ -624,7 +624,7 @@ namespace PelveFen {
 					while((ms = scan.NextLong()) != long.MinValue) {
 						// Converts milliseconds to ticks at 10,000 ticks per ms, so 250 ms becomes
 						// 2,500,000 ticks.
-						_timestamp.Add(new TimeSpan(ms*10000));
+						_timestamp.Add(new TimeSpan(ms*TimeSpan.TicksPerMillisecond));
 						for(int i = 0; i < graphData.Length; i++) {
 							graphData[i].StoredValues.Add(scan.NextInt());
 						}
