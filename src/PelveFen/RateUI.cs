@@ -357,7 +357,7 @@ namespace PelveFen
 
         private String currentSave()
         {
-            return "" + data.ToStringSaveData();
+            return data.ToStringSaveData();
         }
 
         private void updateSave()

@@ -41,7 +41,7 @@ namespace PelveFen
         TableSetChangeMgr mgr = TableSetChangeMgr.getInstance();
         #endregion
 
-        #region pubic attributes
+        #region public attributes
 
         public string PositionText
         {

@@ -65,7 +65,7 @@ namespace PelveFen
         {
             get { return _data[i, j]; }
             // Writes above 200 are stored as 200. This holds for every write path into _data.
-            set { _data[i, j] = value < 200 ? value : (byte)200; }
+            set { _data[i, j] = value < Max ? value : Max; }
         }
         public byte[] this[int i]
         {
@@ -82,7 +82,7 @@ namespace PelveFen
             { 
                 for (int j = 0; j < 4; j++)
                 {
-                    _data[i, j] = value[j] < 200 ? value[j] : (byte)200;
+                    _data[i, j] = value[j] < Max ? value[j] : Max;
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace PelveFen
             {
                 for (int j = 0; j < Depth; j++)
                 {
-                    _data[i, j] = values[i,j] < 200 ? values[i,j] : (byte)200;
+                    _data[i, j] = values[i,j] < Max ? values[i,j] : Max;
                 }
             }
         } 
@@ -324,18 +324,18 @@ namespace PelveFen
                                         // row 2 = 40 and row 5 = 100, row 0 gives 40 + (-2)*60/3 =
                                         // 0 and row 1 gives 20. Results outside 0..200 are
                                         // clamped.
-                                        int temp = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                        if (temp > 200)
+                                        int result = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                        if (result > Speed.Max)
                                         {
-                                            Values[row, k] = 200;
+                                            Values[row, k] = Speed.Max;
                                         }
-                                        else if (temp < 0)
+                                        else if (result < Speed.Min)
                                         {
-                                            Values[row, k] = 0;
+                                            Values[row, k] = Speed.Min;
                                         }
                                         else
                                         {
-                                            Values[row, k] = (byte)temp;
+                                            Values[row, k] = (byte)result;
                                         }
                                     }
                                     bottom = true;
@@ -345,18 +345,18 @@ namespace PelveFen
                                 {
                                     // Between known rows, for the same pair: row 3 is 40 + 1*60/3
                                     // = 60 and row 4 is 80.
-                                    int temp = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                    if (temp > 200)
+                                    int result = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                    if (result > Speed.Max)
                                     {
-                                        Values[row, k] = 200;
+                                        Values[row, k] = Speed.Max;
                                     }
-                                    else if (temp < 0)
+                                    else if (result < Speed.Min)
                                     {
-                                        Values[row, k] = 0;
+                                        Values[row, k] = Speed.Min;
                                     }
                                     else
                                     {
-                                        Values[row, k] = (byte)temp;
+                                        Values[row, k] = (byte)result;
                                     }
                                 }
                                 if (!top)
@@ -372,18 +372,18 @@ namespace PelveFen
                                     }
                                     for (int m = j + 1; m < Speed.Length && allempty; ++m)
                                     {
-                                        int temp = Values[i, k] + (m - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                        if (temp > 200)
+                                        int result = Values[i, k] + (m - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                        if (result > Speed.Max)
                                         {
-                                            Values[m, k] = 200;
+                                            Values[m, k] = Speed.Max;
                                         }
-                                        else if (temp < 0)
+                                        else if (result < Speed.Min)
                                         {
-                                            Values[m, k] = 0;
+                                            Values[m, k] = Speed.Min;
                                         }
                                         else
                                         {
-                                            Values[m, k] = (byte)temp;
+                                            Values[m, k] = (byte)result;
                                         }
                                     }
                                     if (allempty)

@@ -29,7 +29,7 @@ namespace PelveFen
         public byte this[int i, int j]
         {
             get { return _data[i, j]; }
-            set { _data[i, j] = value < 200 ? value : (byte)200; }
+            set { _data[i, j] = value < Max ? value : Max; }
         }
 
         public byte[] this[int i]
@@ -47,7 +47,7 @@ namespace PelveFen
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    _data[i, j] = value[j] < 200 ? value[j] : (byte)200;
+                    _data[i, j] = value[j] < Max ? value[j] : Max;
                 }
             }
         }
@@ -58,7 +58,7 @@ namespace PelveFen
             {
                 for (int j = 0; j < Depth; j++)
                 {
-                    _data[i, j] = values[i, j] < 200 ? values[i, j] : (byte)200;
+                    _data[i, j] = values[i, j] < Max ? values[i, j] : Max;
                 }
             }
         }
@@ -75,28 +75,28 @@ namespace PelveFen
         /// </summary>
         public static string getPositionString(int sel)
         {
-            var temp = "";
+            var label = "";
             if (ApplicationConstants.PTM.Equals(VehicleChoiceManager.getInstance().getSteeringTabName()))
             {                
-                temp = PTM_LABELS[sel - 5];
+                label = PTM_LABELS[sel - 5];
             }
             else if (ApplicationConstants.EXHAUST.Equals(VehicleChoiceManager.getInstance().getSteeringTabName()) || ApplicationConstants.EXH_MIST.Equals(VehicleChoiceManager.getInstance().getSteeringTabName()))
             {
-                temp = EXHAUST_LABELS[sel]; 
+                label = EXHAUST_LABELS[sel]; 
             }
             else if (sel < 5)
             {
-                temp += (5 - sel) + "0 Deg/s CCW";
+                label += (5 - sel) + "0 Deg/s CCW";
             }
             else if (sel == 5)
             {
-                temp += "0 Deg/s";
+                label += "0 Deg/s";
             }
             else if (sel > 5)
             {
-                temp += (sel - 5) + "0 Deg/s CW";
+                label += (sel - 5) + "0 Deg/s CW";
             }
-            return temp;
+            return label;
         }
 
 
@@ -254,18 +254,18 @@ namespace PelveFen
                                 {
                                     for (int row = 0; row < i; row++)
                                     {
-                                        int temp = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                        if (temp > 200)
+                                        int result = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                        if (result > Steer.Max)
                                         {
-                                            Values[row, k] = 200;
+                                            Values[row, k] = Steer.Max;
                                         }
-                                        else if (temp < 0)
+                                        else if (result < Steer.Min)
                                         {
-                                            Values[row, k] = 0;
+                                            Values[row, k] = Steer.Min;
                                         }
                                         else
                                         {
-                                            Values[row, k] = (byte)temp;
+                                            Values[row, k] = (byte)result;
                                         }
                                     }
                                     bottom = true;
@@ -273,18 +273,18 @@ namespace PelveFen
 
                                 for (int row = i + 1; row < j; row++)
                                 {
-                                    int temp = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                    if (temp > 200)
+                                    int result = Values[i, k] + (row - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                    if (result > Steer.Max)
                                     {
-                                        Values[row, k] = 200;
+                                        Values[row, k] = Steer.Max;
                                     }
-                                    else if (temp < 0)
+                                    else if (result < Steer.Min)
                                     {
-                                        Values[row, k] = 0;
+                                        Values[row, k] = Steer.Min;
                                     }
                                     else
                                     {
-                                        Values[row, k] = (byte)temp;
+                                        Values[row, k] = (byte)result;
                                     }
                                 }
                                 if (!top)
@@ -300,18 +300,18 @@ namespace PelveFen
                                     }
                                     for (int m = j + 1; m < Steer.Length && allempty; ++m)
                                     {
-                                        int temp = Values[i, k] + (m - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
-                                        if (temp > 200)
+                                        int result = Values[i, k] + (m - i) * ((Values[j, k] - Values[i, k])) / ((j - i));
+                                        if (result > Steer.Max)
                                         {
-                                            Values[m, k] = 200;
+                                            Values[m, k] = Steer.Max;
                                         }
-                                        else if (temp < 0)
+                                        else if (result < Steer.Min)
                                         {
-                                            Values[m, k] = 0;
+                                            Values[m, k] = Steer.Min;
                                         }
                                         else
                                         {
-                                            Values[m, k] = (byte)temp;
+                                            Values[m, k] = (byte)result;
                                         }
                                     }
                                     if (allempty)

@@ -24,19 +24,19 @@ namespace PelveFen
         public TravelCalGroup() => InitializeComponent();
 
         /// <summary>
-        /// Blocks the UI thread until MessageCount framed replies have been read from the serial
+        /// Blocks the UI thread until messageCount framed replies have been read from the serial
         /// link, then returns their bodies in arrival order.
         /// </summary>
-        private string[] getMessage(int MessageCount)
+        private string[] getMessage(int messageCount)
         {
             string message = "";
 
             int count = 0;
-            // Reads one unit at a time until 2 * MessageCount asterisks have arrived, so each
+            // Reads one unit at a time until 2 * messageCount asterisks have arrived, so each
             // requested message needs both its opening and closing '*'. The loop gives up after
             // 5000 extra reads with an exception, which the click handler shows as an error
             // dialog.
-            while ((message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount)
+            while ((message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * messageCount)
                 if (++count > 5000)
                     throw new Exception("Retrieving device data timed out.");
 
@@ -83,10 +83,10 @@ namespace PelveFen
 
                             // A Yes answer produces two framed replies: the first is shown as the
                             // result, and the second becomes the prompt for the next step.
-                            string[] metadata = getMessage(2);
+                            string[] replies = getMessage(2);
 
-                            message = metadata[1];
-                            MessageBox.Show(metadata[0], "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            message = replies[1];
+                            MessageBox.Show(replies[0], "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             break;
 
                         case DialogResult.No:
@@ -112,10 +112,10 @@ namespace PelveFen
                         case DialogResult.Yes:
                             SerialComm.WriteOut("Y", 1);
 
-                            string[] metadata = getMessage(2);
+                            string[] replies = getMessage(2);
 
-                            message = metadata[1];
-                            MessageBox.Show(metadata[0], "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            message = replies[1];
+                            MessageBox.Show(replies[0], "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             break;
 
                         case DialogResult.No:
@@ -270,12 +270,12 @@ namespace PelveFen
 
         public TravelTotalGroup() => InitializeComponent();
 
-        private string[] getMessage(int MessageCount)
+        private string[] getMessage(int messageCount)
         {
             string message = "";
 
             int count = 0;
-            while ((message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount)
+            while ((message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * messageCount)
                 if (++count > 5000)
                     throw new Exception("Retrieving device data timed out.");
 
