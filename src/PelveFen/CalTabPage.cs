@@ -9,19 +9,19 @@ namespace PelveFen;
 /// calPanel, and read/write dialogs. Implements the listener so that labels and shading follow the
 /// active table set.
 /// </summary>
-public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
+public class CalTabPage : TabPage, TableSetChangeListener {
 	private static readonly String SUFFIX = " Calibration";
 	private String lastSave;
-	public PelveFen.CalData[] data;
-	private PelveFen.TableSetChangeMgr mgr = PelveFen.TableSetChangeMgr.getInstance();
+	public CalData[] data;
+	private TableSetChangeMgr mgr = TableSetChangeMgr.getInstance();
 	private ushort colorDivisor;
 	
 	public CalTabPage() : base() {
 		// One CalData per edit index, each built with its own index. Which one is shown is chosen
-		// by PelveFen.GUI.EditIndex, not by this page.
-		data = new PelveFen.CalData[3];
+		// by GUI.EditIndex, not by this page.
+		data = new CalData[3];
 		for (int i = 0; i < 3; i++)
-			data[i] = new PelveFen.CalData(i);
+			data[i] = new CalData(i);
 		// Takes the baseline snapshot before any edits, so isSaved starts true.
 		updateSave();
 		setColorDivisor();
@@ -53,7 +53,7 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		// example, with a divisor of 1000 and a value of 500, 255 - 127 gives a channel of 128.
 		for (int index = 0; index < 4; index++)
 			for (int pos = 0; pos < 33; pos++) {
-				int val = data[PelveFen.GUI.EditIndex].Values[index, pos];
+				int val = data[GUI.EditIndex].Values[index, pos];
 				grid[pos, index].Style.BackColor = 
 					System.Drawing.Color.FromArgb(255-val*255/colorDivisor, 255-val*255/colorDivisor, 255-val*255/colorDivisor);
 			}
@@ -67,7 +67,7 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 	/// The snapshot covers only the table at the current EditIndex.
 	/// </summary>
 	private String currentSave() {
-		return "" + data[PelveFen.GUI.EditIndex].ToStringSaveData();
+		return "" + data[GUI.EditIndex].ToStringSaveData();
 	}
 	
 	private void updateSave() {
@@ -85,20 +85,20 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 	private void gridMove(Object sender, DataGridViewCellEventArgs e) {
 		int row = e.RowIndex;
 		int col = e.ColumnIndex;
-		data[PelveFen.GUI.EditIndex].Position = row;
-		data[PelveFen.GUI.EditIndex].Selected = col;
-		calPanel.EditPanel = data[PelveFen.GUI.EditIndex].CurrentData;
-		calPanel.PositionText = "Cal: " + PelveFen.Cal.getPositionString(row, col);
+		data[GUI.EditIndex].Position = row;
+		data[GUI.EditIndex].Selected = col;
+		calPanel.EditPanel = data[GUI.EditIndex].CurrentData;
+		calPanel.PositionText = "Cal: " + Cal.getPositionString(row, col);
 	}
 	
 	private void gridMouseHover(Object sender, DataGridViewCellMouseEventArgs e) {
-		PelveFen.GUI.getGUI(this).StatusText = 
-			"Mouse Location (" + PelveFen.Cal.getPositionString(e.RowIndex, e.ColumnIndex) +
-			"): " + data[PelveFen.GUI.EditIndex].ToStringPosition(e.RowIndex, e.ColumnIndex);
+		GUI.getGUI(this).StatusText = 
+			"Mouse Location (" + Cal.getPositionString(e.RowIndex, e.ColumnIndex) +
+			"): " + data[GUI.EditIndex].ToStringPosition(e.RowIndex, e.ColumnIndex);
 	}
 	
 	private void gridMouseLeave(Object sender, EventArgs e) {
-		PelveFen.GUI.getGUI(this).StatusText = "";
+		GUI.getGUI(this).StatusText = "";
 	}
 	
 	/// <summary>
@@ -110,9 +110,9 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 			if (e.KeyCode == Keys.Return) {
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				data[PelveFen.GUI.EditIndex].CurrentData = calPanel.EditPanel;
-				int val = data[PelveFen.GUI.EditIndex].CurrentData;
-				grid[data[PelveFen.GUI.EditIndex].Selected, data[PelveFen.GUI.EditIndex].Position].Style.BackColor = 
+				data[GUI.EditIndex].CurrentData = calPanel.EditPanel;
+				int val = data[GUI.EditIndex].CurrentData;
+				grid[data[GUI.EditIndex].Selected, data[GUI.EditIndex].Position].Style.BackColor = 
 					System.Drawing.Color.FromArgb(255-val*255/colorDivisor, 255-val*255/colorDivisor, 255-val*255/colorDivisor);
 				((Control) sender).Focus();
 			} else if (e.KeyCode == Keys.Delete) {
@@ -129,9 +129,9 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		if (!e.Control && e.KeyCode == Keys.Return) {
 			e.Handled = true;
 			e.SuppressKeyPress = true;
-			data[PelveFen.GUI.EditIndex].CurrentData = calPanel.EditPanel;
-			int val = data[PelveFen.GUI.EditIndex].CurrentData;
-			grid[data[PelveFen.GUI.EditIndex].Selected, data[PelveFen.GUI.EditIndex].Position].Style.BackColor = 
+			data[GUI.EditIndex].CurrentData = calPanel.EditPanel;
+			int val = data[GUI.EditIndex].CurrentData;
+			grid[data[GUI.EditIndex].Selected, data[GUI.EditIndex].Position].Style.BackColor = 
 				System.Drawing.Color.FromArgb(255-val*255/colorDivisor, 255-val*255/colorDivisor, 255-val*255/colorDivisor);
 			((Control) sender).Focus();
 		} else
@@ -148,9 +148,9 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 			case Keys.E:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				data[PelveFen.GUI.EditIndex].CurrentData = calPanel.EditPanel;
-				int val = data[PelveFen.GUI.EditIndex].CurrentData;
-				grid[data[PelveFen.GUI.EditIndex].Selected, data[PelveFen.GUI.EditIndex].Position].Style.BackColor = 
+				data[GUI.EditIndex].CurrentData = calPanel.EditPanel;
+				int val = data[GUI.EditIndex].CurrentData;
+				grid[data[GUI.EditIndex].Selected, data[GUI.EditIndex].Position].Style.BackColor = 
 					System.Drawing.Color.FromArgb(255-val*255/colorDivisor, 255-val*255/colorDivisor, 255-val*255/colorDivisor);
 				((Control) sender).Focus();
 				break;
@@ -162,7 +162,7 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 			case Keys.R:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				calPanel.EditPanel = data[PelveFen.GUI.EditIndex].CurrentData;
+				calPanel.EditPanel = data[GUI.EditIndex].CurrentData;
 				break;
 			case Keys.A:
 				e.Handled = true;
@@ -172,13 +172,13 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 			case Keys.W:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				PelveFen.WritingDialog form;
+				WritingDialog form;
 				// A selection of 4 writes every quadrant, and any other value writes that single
 				// quadrant.
 				if (writePanel.Selected == 4)
-					form = new PelveFen.WritingDialog(data[PelveFen.GUI.EditIndex].Values);
+					form = new WritingDialog(data[GUI.EditIndex].Values);
 				else
-					form = new PelveFen.WritingDialog(data[PelveFen.GUI.EditIndex].Values, writePanel.Selected);
+					form = new WritingDialog(data[GUI.EditIndex].Values, writePanel.Selected);
 				form.StartPosition = FormStartPosition.Manual;
 				form.Left = this.Left + 100;
 				form.Top = this.Top + 100;
@@ -193,36 +193,36 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 			case Keys.E:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				PelveFen.GUI.DownE = true;
+				GUI.DownE = true;
 				break;
 			case Keys.R:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				PelveFen.GUI.DownR = true;
+				GUI.DownR = true;
 				break;
 			case Keys.D: // Ctrl-D
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				PelveFen.GUI.DownD = true;
+				GUI.DownD = true;
 				break;
 			case Keys.F:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				PelveFen.GUI.DownF = true;
+				GUI.DownF = true;
 				break;
 			case Keys.ShiftKey:
 				calPanel.Focus(); break;
 			case Keys.Up:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				if (PelveFen.GUI.DownE) {
+				if (GUI.DownE) {
 					calPanel.UpCal();
 				}
 				break;
 			case Keys.Down:
 				e.Handled = true;
 				e.SuppressKeyPress = true;
-				if (PelveFen.GUI.DownE) {
+				if (GUI.DownE) {
 					calPanel.DownCal();
 				}
 				break;
@@ -238,13 +238,13 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		String name = ((Button) sender).Text;
 		switch (name) {
 			case "Update":
-				data[PelveFen.GUI.EditIndex].CurrentData = calPanel.EditPanel;
-				int val = data[PelveFen.GUI.EditIndex].CurrentData;
-				grid[data[PelveFen.GUI.EditIndex].Selected, data[PelveFen.GUI.EditIndex].Position].Style.BackColor = 
+				data[GUI.EditIndex].CurrentData = calPanel.EditPanel;
+				int val = data[GUI.EditIndex].CurrentData;
+				grid[data[GUI.EditIndex].Selected, data[GUI.EditIndex].Position].Style.BackColor = 
 					System.Drawing.Color.FromArgb(255-val*255/colorDivisor, 255-val*255/colorDivisor, 255-val*255/colorDivisor);
 				break;
 			case "Reset":
-				calPanel.EditPanel = data[PelveFen.GUI.EditIndex].CurrentData;
+				calPanel.EditPanel = data[GUI.EditIndex].CurrentData;
 				break;
 			case "Clear":
 				calPanel.EditPanel = 0;
@@ -253,26 +253,26 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 				if (MessageBox.Show("Are you sure you want to clear all entries?", "Clear",
 					MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes) {
 						// Replaces the table with a fresh CalData instead of zeroing it in place.
-						data[PelveFen.GUI.EditIndex] = new PelveFen.CalData(PelveFen.GUI.EditIndex);
+						data[GUI.EditIndex] = new CalData(GUI.EditIndex);
 						grid.CurrentCell = grid[0, 0];
-						calPanel.EditPanel = data[PelveFen.GUI.EditIndex].CurrentData;
+						calPanel.EditPanel = data[GUI.EditIndex].CurrentData;
 						updateGrid();
 				}
 				break;
 			case "Fill Empty":
 				if (MessageBox.Show("Are you sure you want to fill all zero values?", "Clear",
 					MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes) {
-						data[PelveFen.GUI.EditIndex].fillEmpty();
-						calPanel.EditPanel = data[PelveFen.GUI.EditIndex].CurrentData;
+						data[GUI.EditIndex].fillEmpty();
+						calPanel.EditPanel = data[GUI.EditIndex].CurrentData;
 						updateGrid();
 				}
 				break;
 			case "Write":
-				PelveFen.WritingDialog form;
+				WritingDialog form;
 				if (writePanel.Selected == 4)
-					form = new PelveFen.WritingDialog(data[PelveFen.GUI.EditIndex].Values);
+					form = new WritingDialog(data[GUI.EditIndex].Values);
 				else
-					form = new PelveFen.WritingDialog(data[PelveFen.GUI.EditIndex].Values, writePanel.Selected);
+					form = new WritingDialog(data[GUI.EditIndex].Values, writePanel.Selected);
 				form.StartPosition = FormStartPosition.Manual;
 				form.Left = this.Left + 100;
 				form.Top = this.Top + 100;
@@ -288,18 +288,18 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 				if (save == DialogResult.Cancel)
 					break;
 				if (save == DialogResult.Yes) {
-					PelveFen.GUI.getGUI(this).saveMenuClick(new MenuItem("Save"), new EventArgs());
+					GUI.getGUI(this).saveMenuClick(new MenuItem("Save"), new EventArgs());
 					save = DialogResult.No;
 				}
 				if (save == DialogResult.No) {
-					PelveFen.ReadingDialog form2;
+					ReadingDialog form2;
 					// A selection of 4 reads all quadrants in one reply. The reply is split at the
 					// "P0" to "P3" markers. Each slice runs from its marker up to the next marker
 					// and includes the marker string itself. The last slice runs to the end of the
 					// array. For example, with markers at 0, 34, 68 and 102 in a 136-element
 					// reply, each slice has 34 elements.
 					if (readPanel.Selected == 4) {
-						form2 = new PelveFen.ReadingDialog(-1);
+						form2 = new ReadingDialog(-1);
 						form2.StartPosition = FormStartPosition.Manual;
 						form2.Left = this.Left + 100;
 						form2.Top = this.Top + 100;
@@ -311,21 +311,21 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 						i = Array.IndexOf(temp, "P0", 0);
 						String[] val2 = new String[Array.IndexOf(temp, "P1", i + 1) - i];
 						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[PelveFen.GUI.EditIndex].overwriteValues(0, val2);
+						data[GUI.EditIndex].overwriteValues(0, val2);
 						i += val2.Length;
 						val2 = new String[Array.IndexOf(temp, "P2", i + 1) - i];
 						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[PelveFen.GUI.EditIndex].overwriteValues(1, val2);
+						data[GUI.EditIndex].overwriteValues(1, val2);
 						i += val2.Length;
 						val2 = new String[Array.IndexOf(temp, "P3", i + 1) - i];
 						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[PelveFen.GUI.EditIndex].overwriteValues(2, val2);
+						data[GUI.EditIndex].overwriteValues(2, val2);
 						i += val2.Length;
 						val2 = new String[temp.Length - i];
 						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[PelveFen.GUI.EditIndex].overwriteValues(3, val2);
+						data[GUI.EditIndex].overwriteValues(3, val2);
 					} else {
-						form2 = new PelveFen.ReadingDialog(readPanel.Selected);
+						form2 = new ReadingDialog(readPanel.Selected);
 						form2.StartPosition = FormStartPosition.Manual;
 						form2.Left = this.Left + 100;
 						form2.Top = this.Top + 100;
@@ -337,7 +337,7 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 						// quadrant.
 						String[] val3 = new String[temp2.Length - 1];
 						Array.Copy(temp2, 1, val3, 0, val3.Length);
-						data[PelveFen.GUI.EditIndex].overwriteValues(readPanel.Selected, val3);
+						data[GUI.EditIndex].overwriteValues(readPanel.Selected, val3);
 					}
 					updateGrid();
 				}
@@ -363,10 +363,10 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 	public void tableSetChanged()
 	{
 		Text = mgr.getActiveTableSetDamperName() + SUFFIX;
-		gridLabel[11].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.NW);
-		gridLabel[12].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.NE);
-		gridLabel[13].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.SW);
-		gridLabel[14].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.SE);
+		gridLabel[11].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.NW);
+		gridLabel[12].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.NE);
+		gridLabel[13].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.SW);
+		gridLabel[14].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.SE);
 		setColorDivisor();
 	}
 	
@@ -380,22 +380,22 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 	private Label[] gridLabel;
 	private Button butClearAll;
 	private Button butFill;
-	private PelveFen.CalEditGroup calPanel;
-	private PelveFen.CalReadWriteGroup writePanel;
-	private PelveFen.CalReadWriteGroup readPanel;
+	private CalEditGroup calPanel;
+	private CalReadWriteGroup writePanel;
+	private CalReadWriteGroup readPanel;
 	
 	private void InitializeComponent()
 	{
-		PelveFen.TableSetChangeMgr mgr = PelveFen.TableSetChangeMgr.getInstance();
+		TableSetChangeMgr mgr = TableSetChangeMgr.getInstance();
 		grid = new DataGridView();
 		gridLabel = new Label[15];
 		for (int i = 0; i < 15; i++)
 			gridLabel[i] = new Label();
 		butClearAll = new Button();
 		butFill = new Button();
-		calPanel = new PelveFen.CalEditGroup(0, 0, "mA");
-		writePanel = new PelveFen.CalReadWriteGroup(true);
-		readPanel = new PelveFen.CalReadWriteGroup(false);
+		calPanel = new CalEditGroup(0, 0, "mA");
+		writePanel = new CalReadWriteGroup(true);
+		readPanel = new CalReadWriteGroup(false);
 		
 		// Controls
 		Controls.Add(grid);
@@ -415,8 +415,8 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		UseVisualStyleBackColor = true;
 		
 		//Data Grid
-		int cellWidth = PelveFen.GUI.Scale(18);
-		int cellHeight = PelveFen.GUI.Scale(35);
+		int cellWidth = GUI.Scale(18);
+		int cellHeight = GUI.Scale(35);
 		for (int i = 0; i < 33; i++)
 			grid.Columns.Add(new DataGridViewTextBoxColumn());
 		// Mono's grid fails when the current cell is on the row for new entries, so the last row is
@@ -438,9 +438,9 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		grid.KeyDown += new KeyEventHandler(gridKeyDown);
 		grid.CellMouseMove += new DataGridViewCellMouseEventHandler(gridMouseHover);
 		grid.CellMouseLeave += new DataGridViewCellEventHandler(gridMouseLeave);
-		grid.Location = new Point(PelveFen.GUI.Scale(38), PelveFen.GUI.Scale(228));
+		grid.Location = new Point(GUI.Scale(38), GUI.Scale(228));
 		
-		grid.Size = new Size(cellWidth * 33 + PelveFen.GUI.Scale(2), cellHeight * 4 + PelveFen.GUI.Scale(2));
+		grid.Size = new Size(cellWidth * 33 + GUI.Scale(2), cellHeight * 4 + GUI.Scale(2));
 		grid.TabIndex = 0;
 		
 		grid.ColumnHeadersVisible = false;
@@ -451,12 +451,12 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		//Grid Labels
 		for (int i = 0; i < 11; i++) {
 			gridLabel[i].AutoSize = true;
-			gridLabel[i].Location = new Point(PelveFen.GUI.Scale(38 + 58*i), PelveFen.GUI.Scale(210));
+			gridLabel[i].Location = new Point(GUI.Scale(38 + 58*i), GUI.Scale(210));
 		}
 		
 		for (int i = 11; i < 15; i++) {
 			gridLabel[i].AutoSize = true;
-			gridLabel[i].Location = new Point(PelveFen.GUI.Scale(15), PelveFen.GUI.Scale(242 + 35*(i-11)));
+			gridLabel[i].Location = new Point(GUI.Scale(15), GUI.Scale(242 + 35*(i-11)));
 		}
 		
 		// labels for damper positions
@@ -473,36 +473,36 @@ public class CalTabPage : TabPage, PelveFen.TableSetChangeListener {
 		gridLabel[10].Text = "100%";
 		
 		// labels for quadrants
-		gridLabel[11].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.NW);
-		gridLabel[12].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.NE);
-		gridLabel[13].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.SW);
-		gridLabel[14].Text = mgr.getActiveTableSetShortQuadrantName(PelveFen.QuadrantEnum.SE);
+		gridLabel[11].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.NW);
+		gridLabel[12].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.NE);
+		gridLabel[13].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.SW);
+		gridLabel[14].Text = mgr.getActiveTableSetShortQuadrantName(QuadrantEnum.SE);
 		
 		//Edit
-		calPanel.Location = new Point(PelveFen.GUI.Scale(38), PelveFen.GUI.Scale(8));
+		calPanel.Location = new Point(GUI.Scale(38), GUI.Scale(8));
 		calPanel.TabIndex = 1;
 		calPanel.NumKeyDownEvent = new KeyEventHandler(numKeyDown);
 		calPanel.ButtonClickEvent = new EventHandler(click);
 		
 		//Read/Write
-		writePanel.Location = new Point(PelveFen.GUI.Scale(260), PelveFen.GUI.Scale(8));
+		writePanel.Location = new Point(GUI.Scale(260), GUI.Scale(8));
 		writePanel.Width = 100;
 		writePanel.TabIndex = 2;
 		writePanel.ButtonClickEvent = new EventHandler(click);
-		readPanel.Location = new Point(PelveFen.GUI.Scale(380), PelveFen.GUI.Scale(8));
+		readPanel.Location = new Point(GUI.Scale(380), GUI.Scale(8));
 		readPanel.Width = 100;
 		readPanel.TabIndex = 3;
 		readPanel.ButtonClickEvent = new EventHandler(click);
 		
 		//Clear All
-		butClearAll.Location = new Point(PelveFen.GUI.Scale(500), PelveFen.GUI.Scale(109));
+		butClearAll.Location = new Point(GUI.Scale(500), GUI.Scale(109));
 		butClearAll.AutoSize = true;
 		butClearAll.Text = "Clear All";
 		butClearAll.TabIndex = 3;
 		butClearAll.Click += new EventHandler(click);
 		
 		//Fill Empty
-		butFill.Location = new Point(PelveFen.GUI.Scale(500), PelveFen.GUI.Scale(149));
+		butFill.Location = new Point(GUI.Scale(500), GUI.Scale(149));
 		butFill.AutoSize = true;
 		butFill.Text = "Fill Empty";
 		butFill.TabIndex = 2;

@@ -6,8 +6,8 @@ using System.Drawing;
 
 namespace PelveFen;
 
-public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
-    private PelveFen.VehicleChoiceManager vehMgr = PelveFen.VehicleChoiceManager.getInstance();
+public class SettingsTabPage : TabPage, VehicleChangeListener{
+    private VehicleChoiceManager vehMgr = VehicleChoiceManager.getInstance();
     private bool handlingRadioSelection = false;
 
     private System.ComponentModel.IContainer components;
@@ -16,8 +16,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
 
     private RadioButton[] radioEdit, radioDevice;
     private Button butRead, butWrite;
-    private PelveFen.TravelCalGroup groupTravelCal;
-    private PelveFen.TravelTotalGroup groupTravelTotal;
+    private TravelCalGroup groupTravelCal;
+    private TravelTotalGroup groupTravelTotal;
     public GOutGroup gOutGroup;
 
     public SettingsTabPage() {
@@ -31,7 +31,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         // Each reply field is wrapped in a pair of '*' characters, so n fields need 2*n stars.
         // Bytes are read one at a time until that many have arrived, and the loop gives up after
         // 5000 extra reads.
-        while((Message += PelveFen.SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount){
+        while((Message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount){
             if(++errorCount > 5000) {
                 throw new Exception("Retrieving device data timed out.");
             }
@@ -47,30 +47,30 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
             // The radio's TabIndex doubles as the table-set index, so InitializeComponent must
             // keep TabIndex equal to the array position.
             int tableSetIndex = (sender as RadioButton).TabIndex;
-            PelveFen.GUI.EditIndex = tableSetIndex;
+            GUI.EditIndex = tableSetIndex;
             switch (tableSetIndex){
-                case (int)PelveFen.TableSetEnum.FIRST:
-            		PelveFen.GUI.getGUI(this).BackColor = Color.Yellow;
+                case (int)TableSetEnum.FIRST:
+            		GUI.getGUI(this).BackColor = Color.Yellow;
                     break;
-                case (int)PelveFen.TableSetEnum.SECOND:
-            		PelveFen.GUI.getGUI(this).BackColor = Color.Red;
+                case (int)TableSetEnum.SECOND:
+            		GUI.getGUI(this).BackColor = Color.Red;
                     break;
-                case (int)PelveFen.TableSetEnum.THIRD:
-            		PelveFen.GUI.getGUI(this).BackColor = Color.Blue;
+                case (int)TableSetEnum.THIRD:
+            		GUI.getGUI(this).BackColor = Color.Blue;
                     break;
                 // An index that matches no known set is turned into 0 for EditIndex. The unchanged
                 // tableSetIndex is still used below for the current table set and the title.
                 default:
-                    PelveFen.GUI.EditIndex = 0;
-                    PelveFen.GUI.getGUI(this).BackColor = Color.Yellow;
+                    GUI.EditIndex = 0;
+                    GUI.getGUI(this).BackColor = Color.Yellow;
                     break;
             }
-			PelveFen.TableSetChangeMgr.getInstance().setCurrentTableSet((PelveFen.TableSetEnum)tableSetIndex);
+			TableSetChangeMgr.getInstance().setCurrentTableSet((TableSetEnum)tableSetIndex);
 
-			PelveFen.GUI megui = PelveFen.GUI.getGUI(this);
+			GUI megui = GUI.getGUI(this);
 			// The title is kept up to the separator plus 3 more characters, and then the set name
 			// is added. This assumes the separator with its padding takes up those 3 characters.
-			megui.Text = megui.Text.Substring(0, megui.Text.LastIndexOf(PelveFen.ApplicationConstants.TITLE_SEPARATOR) + 3) + vehMgr.getTableSetNames()[tableSetIndex];
+			megui.Text = megui.Text.Substring(0, megui.Text.LastIndexOf(ApplicationConstants.TITLE_SEPARATOR) + 3) + vehMgr.getTableSetNames()[tableSetIndex];
 			megui.updateAllGrid();
 
             // On vehicles with a driveline, the MRSLG set has to be edited and written as a pair.
@@ -88,13 +88,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                             break;
                         }
                     }
-                    if ((int)PelveFen.TableSetEnum.THIRD == tableSetIndex) {
-                        if ((int)PelveFen.TableSetEnum.THIRD != sel) {
-                            radioDevice[(int)PelveFen.TableSetEnum.THIRD].Checked = true;
+                    if ((int)TableSetEnum.THIRD == tableSetIndex) {
+                        if ((int)TableSetEnum.THIRD != sel) {
+                            radioDevice[(int)TableSetEnum.THIRD].Checked = true;
                         }
                     }
                     else {
-                        if ((int)PelveFen.TableSetEnum.THIRD == sel) {
+                        if ((int)TableSetEnum.THIRD == sel) {
                             radioDevice[tableSetIndex].Checked = true;
                         }
                     }
@@ -109,7 +109,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
     private void checkedDeviceChanged(object sender, EventArgs e) {
         if((sender as RadioButton).Checked) {
             int myindex = (sender as RadioButton).TabIndex;
-            PelveFen.GUI.DeviceIndex = myindex;
+            GUI.DeviceIndex = myindex;
             if(!handlingRadioSelection && vehMgr.getActiveVehicleHasDriveline()) {
                 try {
                     handlingRadioSelection = true;
@@ -123,13 +123,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                     // This mirrors checkedEditChanged the other way round. The two handlers must
                     // keep the same MRSLG pairing rule, or the two radio groups can end up in a
                     // loop or out of step.
-                    if((int)PelveFen.TableSetEnum.THIRD == myindex) {
-                        if((int)PelveFen.TableSetEnum.THIRD != sel) {
-                            radioEdit[(int)PelveFen.TableSetEnum.THIRD].Checked = true;
+                    if((int)TableSetEnum.THIRD == myindex) {
+                        if((int)TableSetEnum.THIRD != sel) {
+                            radioEdit[(int)TableSetEnum.THIRD].Checked = true;
                         }
                     }
                     else {
-                        if((int)PelveFen.TableSetEnum.THIRD == sel) {
+                        if((int)TableSetEnum.THIRD == sel) {
                             radioEdit[myindex].Checked = true;
                         }
                     }
@@ -148,7 +148,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
             case "Write to Controller":
                 // Only the set currently chosen for editing is sent. Which device slot receives it
                 // is held separately in GUI.DeviceIndex.
-                new PelveFen.WritingDialog(PelveFen.GUI.getGUI(this).gforceTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).brakeTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).accelTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).speedTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).steerTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).calTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).velTab.data[PelveFen.GUI.EditIndex].Values, PelveFen.GUI.getGUI(this).velTab.travelGroup.data[PelveFen.GUI.EditIndex].Values, gOutGroup.data.Values) {
+                new WritingDialog(GUI.getGUI(this).gforceTab.data[GUI.EditIndex].Values, GUI.getGUI(this).brakeTab.data[GUI.EditIndex].Values, GUI.getGUI(this).accelTab.data[GUI.EditIndex].Values, GUI.getGUI(this).speedTab.data[GUI.EditIndex].Values, GUI.getGUI(this).steerTab.data[GUI.EditIndex].Values, GUI.getGUI(this).calTab.data[GUI.EditIndex].Values, GUI.getGUI(this).velTab.data[GUI.EditIndex].Values, GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].Values, gOutGroup.data.Values) {
                     StartPosition = FormStartPosition.Manual,
                     Left = Left + 100,
                     Top = Top + 100
@@ -157,7 +157,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
             case "Read from Controller": {
                 // Reading overwrites the tables of the set being edited, not the set chosen for
                 // writing.
-                var readDialog = new PelveFen.ReadingDialog(-2) {
+                var readDialog = new ReadingDialog(-2) {
                     StartPosition = FormStartPosition.Manual,
                     Left = Left + 100,
                     Top = Top + 100
@@ -177,103 +177,103 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                 // allocation throws.
                 var stuff = new string[System.Array.IndexOf(messageList, "P1", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).calTab.data[PelveFen.GUI.EditIndex].overwriteValues(0, stuff);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(0, stuff);
                 i += stuff.Length;
 
                 // read in longAcc calibration
                 stuff = new string[System.Array.IndexOf(messageList, "P2", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).calTab.data[PelveFen.GUI.EditIndex].overwriteValues(1, stuff);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(1, stuff);
                 i += stuff.Length;
 
                 // read in corner long acc calibration
                 stuff = new string[System.Array.IndexOf(messageList, "P3", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).calTab.data[PelveFen.GUI.EditIndex].overwriteValues(2, stuff);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(2, stuff);
                 i += stuff.Length;
 
                 // read in lateral acc calibration
                 stuff = new string[System.Array.IndexOf(messageList, "P4", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).calTab.data[PelveFen.GUI.EditIndex].overwriteValues(3, stuff);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(3, stuff);
                 i += stuff.Length;
 
                 // read in Braking
                 stuff = new string[System.Array.IndexOf(messageList, "P5", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).brakeTab.data[PelveFen.GUI.EditIndex].overwriteValues(stuff);
+                GUI.getGUI(this).brakeTab.data[GUI.EditIndex].overwriteValues(stuff);
                 i += stuff.Length;
 
                 // read in Traction
                 stuff = new string[System.Array.IndexOf(messageList, "P6", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).accelTab.data[PelveFen.GUI.EditIndex].overwriteValues(stuff);
+                GUI.getGUI(this).accelTab.data[GUI.EditIndex].overwriteValues(stuff);
                 i += stuff.Length;
 
                 // read in Speed
                 stuff = new string[System.Array.IndexOf(messageList, "P7", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).speedTab.data[PelveFen.GUI.EditIndex].overwriteValues(stuff);
+                GUI.getGUI(this).speedTab.data[GUI.EditIndex].overwriteValues(stuff);
                 i += stuff.Length;
 
                 // read in Steering
                 stuff = new string[System.Array.IndexOf(messageList, "P8", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).steerTab.data[PelveFen.GUI.EditIndex].overwriteValues(stuff);
+                GUI.getGUI(this).steerTab.data[GUI.EditIndex].overwriteValues(stuff);
                 i += stuff.Length;
 
                 // read in G-Force
                 stuff = new string[System.Array.IndexOf(messageList, "PE", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).gforceTab.data[PelveFen.GUI.EditIndex].overwriteValues(stuff);
+                GUI.getGUI(this).gforceTab.data[GUI.EditIndex].overwriteValues(stuff);
                 i += stuff.Length;
 
                 // read in speed lookup RPM axis
                 stuff = new string[System.Array.IndexOf(messageList, "PF", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.data[PelveFen.GUI.EditIndex].overwriteValues(0, stuff);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(0, stuff);
                 i += stuff.Length;
 
                 // read in speed lookup angle axis
                 stuff = new string[System.Array.IndexOf(messageList, "PG", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.data[PelveFen.GUI.EditIndex].overwriteValues(1, stuff);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(1, stuff);
                 i += stuff.Length;
 
                 // read in speed lookup target speed
                 stuff = new string[System.Array.IndexOf(messageList, "PH", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.data[PelveFen.GUI.EditIndex].overwriteValues(2, stuff);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(2, stuff);
                 i += stuff.Length;
 
                 // read in speed lookup RPM scale factor
                 stuff = new string[System.Array.IndexOf(messageList, "PI", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.data[PelveFen.GUI.EditIndex].overwriteValues(3, stuff);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(3, stuff);
                 i += stuff.Length;
 
                 // read in travel APPS trim lookup(PadDeg Axis)
                 stuff = new string[System.Array.IndexOf(messageList, "PJ", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.travelGroup.data[PelveFen.GUI.EditIndex].overwriteValues(0, stuff);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(0, stuff);
                 i += stuff.Length;
 
                 // read in travel BPPS trim lookup(PadDeg Axis)
                 stuff = new string[System.Array.IndexOf(messageList, "PK", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.travelGroup.data[PelveFen.GUI.EditIndex].overwriteValues(1, stuff);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(1, stuff);
                 i += stuff.Length;
 
                 // read in travel AppsTrim trim lookup(Apps Axis)
                 stuff = new string[System.Array.IndexOf(messageList, "PL", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.travelGroup.data[PelveFen.GUI.EditIndex].overwriteValues(2, stuff);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(2, stuff);
                 i += stuff.Length;
 
                 // read in travel BppsTrim trim lookup(Bpps Axis)
                 stuff = new string[System.Array.IndexOf(messageList, "PN", i + 1) - i];
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                PelveFen.GUI.getGUI(this).velTab.travelGroup.data[PelveFen.GUI.EditIndex].overwriteValues(3, stuff);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(3, stuff);
                 i += stuff.Length;
 
                 // read in gOut
@@ -281,7 +281,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
                 Array.Copy(messageList, i, stuff, 0, stuff.Length);
                 gOutGroup.data.overwriteValues(stuff);
                 gOutGroup.updateGrid();
-                PelveFen.GUI.getGUI(this).updateAllGrid();
+                GUI.getGUI(this).updateAllGrid();
                 break;
             }
         }
@@ -301,7 +301,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         radioEdit[0].Checked = true;
         radioDevice[0].Checked = true;
         // This assumes getTableSetNames returns at least NUM_TABLE_SETS entries.
-        for(int i = 0; i < PelveFen.ApplicationConstants.NUM_TABLE_SETS; ++i) {
+        for(int i = 0; i < ApplicationConstants.NUM_TABLE_SETS; ++i) {
             var t = vehMgr.getTableSetNames()[i];
             radioEdit[i].Text = t;
             radioDevice[i].Text = t;
@@ -340,9 +340,9 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         //=============
         groupEdit = new GroupBox();
         groupDevice = new GroupBox();
-        radioEdit = new RadioButton[PelveFen.ApplicationConstants.NUM_TABLE_SETS];
-        radioDevice = new RadioButton[PelveFen.ApplicationConstants.NUM_TABLE_SETS];
-        for(int i = 0; i < PelveFen.ApplicationConstants.NUM_TABLE_SETS; ++i) {
+        radioEdit = new RadioButton[ApplicationConstants.NUM_TABLE_SETS];
+        radioDevice = new RadioButton[ApplicationConstants.NUM_TABLE_SETS];
+        for(int i = 0; i < ApplicationConstants.NUM_TABLE_SETS; ++i) {
             radioDevice[i] = new RadioButton();
             radioEdit[i] = new RadioButton();
         }
@@ -350,8 +350,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         butWrite = new Button();
         butRead = new Button();
         
-        groupTravelCal = new PelveFen.TravelCalGroup();
-        groupTravelTotal = new PelveFen.TravelTotalGroup();
+        groupTravelCal = new TravelCalGroup();
+        groupTravelTotal = new TravelTotalGroup();
         gOutGroup = new GOutGroup();
         
         groupEdit.SuspendLayout();
@@ -362,8 +362,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         // groupEdit
         //=================
         groupEdit.Controls.AddRange(radioEdit);
-        groupEdit.Location = new Point(PelveFen.GUI.Scale(18), PelveFen.GUI.Scale(18));
-        groupEdit.Size = new Size(PelveFen.GUI.Scale(135), PelveFen.GUI.Scale(92));
+        groupEdit.Location = new Point(GUI.Scale(18), GUI.Scale(18));
+        groupEdit.Size = new Size(GUI.Scale(135), GUI.Scale(92));
         groupEdit.TabIndex = 0;
         groupEdit.TabStop = false;
         groupEdit.Text = "Show/Edit Tables for:";
@@ -372,8 +372,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         // groupDevice
         //=================
         groupDevice.Controls.AddRange(radioDevice);
-        groupDevice.Location = new Point(PelveFen.GUI.Scale(160), PelveFen.GUI.Scale(18));
-        groupDevice.Size = new Size(PelveFen.GUI.Scale(135), PelveFen.GUI.Scale(92));
+        groupDevice.Location = new Point(GUI.Scale(160), GUI.Scale(18));
+        groupDevice.Size = new Size(GUI.Scale(135), GUI.Scale(92));
         groupDevice.TabIndex = 1;
         groupDevice.TabStop = false;
         groupDevice.Text = "Write Tables to:";
@@ -383,11 +383,11 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         //=================
         radioEdit[0].Checked = true;
         radioDevice[0].Checked = true;
-        for(int i = 0; i < PelveFen.ApplicationConstants.NUM_TABLE_SETS; ++i) {
+        for(int i = 0; i < ApplicationConstants.NUM_TABLE_SETS; ++i) {
             string Name = vehMgr.getTableSetNames()[i];
 
             //Edit radios
-            radioEdit[i].Location = new Point(PelveFen.GUI.Scale(6),PelveFen.GUI.Scale(19+20 * i));
+            radioEdit[i].Location = new Point(GUI.Scale(6),GUI.Scale(19+20 * i));
             radioEdit[i].TabIndex = i;
             radioEdit[i].TabStop = true;
             radioEdit[i].Text = Name;
@@ -396,7 +396,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
             radioEdit[i].CheckedChanged += new System.EventHandler(checkedEditChanged);
 
             //Device Radios
-            radioDevice[i].Location = new Point(PelveFen.GUI.Scale(6),PelveFen.GUI.Scale(19+20 * i));
+            radioDevice[i].Location = new Point(GUI.Scale(6),GUI.Scale(19+20 * i));
             radioDevice[i].TabIndex = i;
             radioDevice[i].TabStop = true;
             radioDevice[i].Text = Name;
@@ -412,8 +412,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         //=================
         // butRead
         //=================
-        butRead.Location = new Point(PelveFen.GUI.Scale(18), PelveFen.GUI.Scale(122));
-        butRead.Size = new Size(PelveFen.GUI.Scale(135), PelveFen.GUI.Scale(23));
+        butRead.Location = new Point(GUI.Scale(18), GUI.Scale(122));
+        butRead.Size = new Size(GUI.Scale(135), GUI.Scale(23));
         butRead.TabIndex = 3;
         butRead.Text = "Read from Controller";
         butRead.UseVisualStyleBackColor = true;
@@ -422,8 +422,8 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         //=================
         // butWrite
         //=================
-        butWrite.Location = new Point(PelveFen.GUI.Scale(160), PelveFen.GUI.Scale(122));
-        butWrite.Size = new Size(PelveFen.GUI.Scale(135), PelveFen.GUI.Scale(23));
+        butWrite.Location = new Point(GUI.Scale(160), GUI.Scale(122));
+        butWrite.Size = new Size(GUI.Scale(135), GUI.Scale(23));
         butWrite.TabIndex = 2;
         butWrite.Text = "Write to Controller";
         butWrite.UseVisualStyleBackColor = true;
@@ -432,13 +432,13 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         //===================
         // groupTravelCal
         //===================
-        groupTravelCal.Location = new Point(PelveFen.GUI.Scale(302), PelveFen.GUI.Scale(18));
+        groupTravelCal.Location = new Point(GUI.Scale(302), GUI.Scale(18));
         groupTravelCal.TabIndex = 6;
 
-        groupTravelTotal.Location = new Point(PelveFen.GUI.Scale(410), PelveFen.GUI.Scale(18));
+        groupTravelTotal.Location = new Point(GUI.Scale(410), GUI.Scale(18));
         groupTravelTotal.TabIndex = 7;
 
-        gOutGroup.Location = new Point(PelveFen.GUI.Scale(18), PelveFen.GUI.Scale(240));
+        gOutGroup.Location = new Point(GUI.Scale(18), GUI.Scale(240));
         gOutGroup.TabIndex = 8;
 
         //==============
@@ -456,7 +456,7 @@ public class SettingsTabPage : TabPage, PelveFen.VehicleChangeListener{
         // TabPage Layout
         //================
         this.Text = "Settings";
-        this.Size = new System.Drawing.Size(PelveFen.GUI.Scale(538), PelveFen.GUI.Scale(439));
+        this.Size = new System.Drawing.Size(GUI.Scale(538), GUI.Scale(439));
         groupEdit.ResumeLayout(false);
         groupEdit.PerformLayout();
         groupDevice.ResumeLayout(false);
