@@ -49,14 +49,14 @@ namespace PelveFen {
 
         private void setKeyDown(Control control) {
             control.KeyDown += new KeyEventHandler(keyDown);
-            foreach (Control temp in control.Controls) {
+            foreach (Control child in control.Controls) {
                 // Grids and number boxes are skipped because they have handlers of their own
                 // (gridKeyDown, numKeyDown) that pass unhandled keys on to keyDown; hooking them
                 // here as well would run keyDown twice for one keystroke.
-                if (temp is DataGridView || temp is NumericUpDown) {
+                if (child is DataGridView || child is NumericUpDown) {
                     continue;
                 }
-                setKeyDown(temp);
+                setKeyDown(child);
             }
         }
 
@@ -322,9 +322,7 @@ namespace PelveFen {
         }
 
         private void click(object sender, EventArgs e) {
-            String temp = ((Button)sender).Text;
-
-            switch (temp) {
+            switch (((Button)sender).Text) {
                 case "Update":
                     // Update and Reset are shared by the threshold group and the shock panel; the
                     // Name "Threshold" decides which set of values they act on.
@@ -411,16 +409,16 @@ namespace PelveFen {
                             return;
                         }
 
-                        string[] temp2 = reading.getStringArray();
+                        string[] readData = reading.getStringArray();
                         // The first string from the reader is dropped and the rest go to
                         // overwriteValues; when the reader returns an empty array, the length here
                         // would be -1.
-                        string[] temp3 = new string[temp2.Length - 1];
-                        Array.Copy(temp2, 1, temp3, 0, temp3.Length);
+                        string[] fillData = new string[readData.Length - 1];
+                        Array.Copy(readData, 1, fillData, 0, fillData.Length);
                         // The read replaces the table in place and lastSave stays as it was, so
                         // isSaved compares against the last save and not against the data just
                         // read.
-                        data[GUI.EditIndex].overwriteValues(temp3);
+                        data[GUI.EditIndex].overwriteValues(fillData);
                         updateGrid();
                     }
                     break;
@@ -493,10 +491,10 @@ namespace PelveFen {
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].Width = GUI.Scale(35);
             grid.Columns[0].Resizable = DataGridViewTriState.False;
-            foreach (DataGridViewRow temp in grid.Rows) {
-                temp.Height = GUI.Scale(35);
-                temp.Resizable = DataGridViewTriState.False;
-                temp.Cells[0].Style.BackColor = Color.LightGray;
+            foreach (DataGridViewRow row in grid.Rows) {
+                row.Height = GUI.Scale(35);
+                row.Resizable = DataGridViewTriState.False;
+                row.Cells[0].Style.BackColor = Color.LightGray;
             }
             grid.Size = new System.Drawing.Size(GUI.Scale(37), GUI.Scale(352));
             grid.Location = new Point(GUI.Scale(108), GUI.Scale(38));
@@ -513,9 +511,9 @@ namespace PelveFen {
             // 
             // Grid Labels
             // 
-            foreach (Label temp in gridLabel) {
-                temp.AutoSize = true;
-                Controls.Add(temp);
+            foreach (Label label in gridLabel) {
+                label.AutoSize = true;
+                Controls.Add(label);
             }
             gridLabel[0].Text = " 5";
             gridLabel[1].Text = "10";

@@ -292,52 +292,52 @@ public class CalTabPage : TabPage, TableSetChangeListener {
 					save = DialogResult.No;
 				}
 				if (save == DialogResult.No) {
-					ReadingDialog form2;
+					ReadingDialog reading;
 					// A selection of 4 reads all quadrants in one reply. The reply is split at the
 					// "P0" to "P3" markers. Each slice runs from its marker up to the next marker
 					// and includes the marker string itself. The last slice runs to the end of the
 					// array. For example, with markers at 0, 34, 68 and 102 in a 136-element
 					// reply, each slice has 34 elements.
 					if (readPanel.Selected == 4) {
-						form2 = new ReadingDialog(-1);
-						form2.StartPosition = FormStartPosition.Manual;
-						form2.Left = this.Left + 100;
-						form2.Top = this.Top + 100;
-						form2.ShowDialog();
-						if (form2.isAborted())
+						reading = new ReadingDialog(-1);
+						reading.StartPosition = FormStartPosition.Manual;
+						reading.Left = this.Left + 100;
+						reading.Top = this.Top + 100;
+						reading.ShowDialog();
+						if (reading.isAborted())
 							break;
 						int i = 0;
-						String[] temp = form2.getStringArray();
-						i = Array.IndexOf(temp, "P0", 0);
-						String[] val2 = new String[Array.IndexOf(temp, "P1", i + 1) - i];
-						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[GUI.EditIndex].overwriteValues(0, val2);
-						i += val2.Length;
-						val2 = new String[Array.IndexOf(temp, "P2", i + 1) - i];
-						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[GUI.EditIndex].overwriteValues(1, val2);
-						i += val2.Length;
-						val2 = new String[Array.IndexOf(temp, "P3", i + 1) - i];
-						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[GUI.EditIndex].overwriteValues(2, val2);
-						i += val2.Length;
-						val2 = new String[temp.Length - i];
-						Array.Copy(temp, i, val2, 0, val2.Length);
-						data[GUI.EditIndex].overwriteValues(3, val2);
+						String[] readData = reading.getStringArray();
+						i = Array.IndexOf(readData, "P0", 0);
+						String[] fillData = new String[Array.IndexOf(readData, "P1", i + 1) - i];
+						Array.Copy(readData, i, fillData, 0, fillData.Length);
+						data[GUI.EditIndex].overwriteValues(0, fillData);
+						i += fillData.Length;
+						fillData = new String[Array.IndexOf(readData, "P2", i + 1) - i];
+						Array.Copy(readData, i, fillData, 0, fillData.Length);
+						data[GUI.EditIndex].overwriteValues(1, fillData);
+						i += fillData.Length;
+						fillData = new String[Array.IndexOf(readData, "P3", i + 1) - i];
+						Array.Copy(readData, i, fillData, 0, fillData.Length);
+						data[GUI.EditIndex].overwriteValues(2, fillData);
+						i += fillData.Length;
+						fillData = new String[readData.Length - i];
+						Array.Copy(readData, i, fillData, 0, fillData.Length);
+						data[GUI.EditIndex].overwriteValues(3, fillData);
 					} else {
-						form2 = new ReadingDialog(readPanel.Selected);
-						form2.StartPosition = FormStartPosition.Manual;
-						form2.Left = this.Left + 100;
-						form2.Top = this.Top + 100;
-						form2.ShowDialog();
-						if (form2.isAborted())
+						reading = new ReadingDialog(readPanel.Selected);
+						reading.StartPosition = FormStartPosition.Manual;
+						reading.Left = this.Left + 100;
+						reading.Top = this.Top + 100;
+						reading.ShowDialog();
+						if (reading.isAborted())
 							break;
-						String[] temp2 = form2.getStringArray();
+						String[] readData = reading.getStringArray();
 						// A single-quadrant reply drops its first element before overwriting that
 						// quadrant.
-						String[] val3 = new String[temp2.Length - 1];
-						Array.Copy(temp2, 1, val3, 0, val3.Length);
-						data[GUI.EditIndex].overwriteValues(readPanel.Selected, val3);
+						String[] fillData = new String[readData.Length - 1];
+						Array.Copy(readData, 1, fillData, 0, fillData.Length);
+						data[GUI.EditIndex].overwriteValues(readPanel.Selected, fillData);
 					}
 					updateGrid();
 				}

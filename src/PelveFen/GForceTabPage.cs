@@ -315,24 +315,24 @@ namespace PelveFen {
                     if (result == DialogResult.Yes) {
                         // After saving, result is set to No so control falls through into the
                         // read.
-                        PelveFen.GUI.getGUI(this).saveMenuClick(new MenuItem("Save"), new EventArgs());
+                        GUI.getGUI(this).saveMenuClick(new MenuItem("Save"), new EventArgs());
                         result = DialogResult.No;
                     }
                     if (result == DialogResult.No) { // No
-                        ReadingDialog dialog2 = new ReadingDialog(8);
-                        dialog2.StartPosition = FormStartPosition.Manual;
-                        dialog2.Left = Left + 100; dialog2.Top = Top + 100;
-                        dialog2.ShowDialog();
-                        if (dialog2.isAborted()) {
+                        ReadingDialog reading = new ReadingDialog(8);
+                        reading.StartPosition = FormStartPosition.Manual;
+                        reading.Left = Left + 100; reading.Top = Top + 100;
+                        reading.ShowDialog();
+                        if (reading.isAborted()) {
                             return;
                         }
-                        String[] save = dialog2.getStringArray();
+                        String[] readData = reading.getStringArray();
                         // The first string from the read is dropped and the rest is passed to
                         // overwriteValues; an empty result array would make the length negative
                         // and throw.
-                        String[] save2 = new String[save.Length - 1];
-                        Array.Copy(save, 1, save2, 0, save2.Length);
-                        data[GUI.EditIndex].overwriteValues(save2);
+                        String[] fillData = new String[readData.Length - 1];
+                        Array.Copy(readData, 1, fillData, 0, fillData.Length);
+                        data[GUI.EditIndex].overwriteValues(fillData);
                         // lastSave is not refreshed after a read, so a table just read from the
                         // device counts as unsaved.
                         updateGrid();

@@ -67,11 +67,11 @@ public class SettingsTabPage : TabPage, VehicleChangeListener{
             }
 			TableSetChangeMgr.getInstance().setCurrentTableSet((TableSetEnum)tableSetIndex);
 
-			GUI megui = GUI.getGUI(this);
+			GUI gui = GUI.getGUI(this);
 			// The title is kept up to the separator plus 3 more characters, and then the set name
 			// is added. This assumes the separator with its padding takes up those 3 characters.
-			megui.Text = megui.Text.Substring(0, megui.Text.LastIndexOf(ApplicationConstants.TITLE_SEPARATOR) + 3) + vehMgr.getTableSetNames()[tableSetIndex];
-			megui.updateAllGrid();
+			gui.Text = gui.Text.Substring(0, gui.Text.LastIndexOf(ApplicationConstants.TITLE_SEPARATOR) + 3) + vehMgr.getTableSetNames()[tableSetIndex];
+			gui.updateAllGrid();
 
             // On vehicles with a driveline, the MRSLG set has to be edited and written as a pair.
             // Choosing MRSLG on one side forces it on the other side, and leaving MRSLG on one
@@ -108,8 +108,8 @@ public class SettingsTabPage : TabPage, VehicleChangeListener{
 
     private void checkedDeviceChanged(object sender, EventArgs e) {
         if((sender as RadioButton).Checked) {
-            int myindex = (sender as RadioButton).TabIndex;
-            GUI.DeviceIndex = myindex;
+            int deviceIndex = (sender as RadioButton).TabIndex;
+            GUI.DeviceIndex = deviceIndex;
             if(!handlingRadioSelection && vehMgr.getActiveVehicleHasDriveline()) {
                 try {
                     handlingRadioSelection = true;
@@ -123,14 +123,14 @@ public class SettingsTabPage : TabPage, VehicleChangeListener{
                     // This mirrors checkedEditChanged the other way round. The two handlers must
                     // keep the same MRSLG pairing rule, or the two radio groups can end up in a
                     // loop or out of step.
-                    if((int)TableSetEnum.THIRD == myindex) {
+                    if((int)TableSetEnum.THIRD == deviceIndex) {
                         if((int)TableSetEnum.THIRD != sel) {
                             radioEdit[(int)TableSetEnum.THIRD].Checked = true;
                         }
                     }
                     else {
                         if((int)TableSetEnum.THIRD == sel) {
-                            radioEdit[myindex].Checked = true;
+                            radioEdit[deviceIndex].Checked = true;
                         }
                     }
                 }

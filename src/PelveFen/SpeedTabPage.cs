@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using SpeedData = PelveFen.SpeedData;
-using Speed = PelveFen.Speed;
 
 namespace PelveFen {
 	public class SpeedTabPage : TabPage, TableSetChangeListener {
@@ -287,11 +285,11 @@ namespace PelveFen {
 							// The first string from the reading dialog is skipped; only the rest
 							// is passed to overwriteValues. An empty result would make this length
 							// negative and throw.
-							string[] s1 = new string[readData.Length-1];
-							Array.Copy(readData, 1, s1, 0, s1.Length);
+							string[] fillData = new string[readData.Length-1];
+							Array.Copy(readData, 1, fillData, 0, fillData.Length);
 							// Read data is not recorded as saved, so a later Read will still ask
 							// about saving.
-							this.data[GUI.EditIndex].overwriteValues(s1);
+							this.data[GUI.EditIndex].overwriteValues(fillData);
 							updateGrid();}
 						break;
 				//error

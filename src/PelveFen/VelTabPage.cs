@@ -388,20 +388,20 @@ namespace PelveFen {
 					readDiagRes = DialogResult.No;
 				    }
 				    if (readDiagRes == DialogResult.No) {
-					ReadingDialog diag2;
+					ReadingDialog reading;
 					if (readPanel.Selected == ApplicationConstants.NUM_QUADRANTS)
-					    diag2 = new ReadingDialog(-3);
+					    reading = new ReadingDialog(-3);
 					else
-					    diag2 = new ReadingDialog(readPanel.Selected + 9);
-					diag2.StartPosition = FormStartPosition.Manual;
-					diag2.Left = Left + 100;
-					diag2.Top = Top + 100;
-					diag2.ShowDialog();
+					    reading = new ReadingDialog(readPanel.Selected + 9);
+					reading.StartPosition = FormStartPosition.Manual;
+					reading.Left = Left + 100;
+					reading.Top = Top + 100;
+					reading.ShowDialog();
 
-					if (diag2.isAborted())
+					if (reading.isAborted())
 					    break;
 
-					string[] returnArr = diag2.getStringArray();
+					string[] returnArr = reading.getStringArray();
 					if (readPanel.Selected == ApplicationConstants.NUM_QUADRANTS) {
 					    string[] markers = { "PE", "PF", "PG", "PH" };
 					    // The reply holds four blocks, each starting with its marker. Each block
