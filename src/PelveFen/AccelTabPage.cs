@@ -75,7 +75,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
   public void updateGrid() {
     // The grid shows ten cells per table; each is rebuilt from the selected table's value for that
     // row and given the gray background again.
-    for (int i = 0; i < 10; i++) {
+    for (int i = 0; i < Accel.Length; i++) {
       grid.SetCell(0, i, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
       grid[0, i].Style.BackColor =Color.LightGray;
     }
@@ -91,7 +91,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
   }
 
   private string currentSave() {
-    return "" + data[GUI.EditIndex].ToStringSaveData();
+    return data[GUI.EditIndex].ToStringSaveData();
   }
 
   private void updateSave() {
@@ -135,7 +135,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
         grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
         grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
         // Advances to the next cell after storing, wrapping from the last row (9) back to row 0.
-        grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % 10];
+        grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % Accel.Length];
         ((Control)sender).Focus();
 
         return;
@@ -161,7 +161,7 @@ public class AccelTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
       data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
       grid.SetCell(0, data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
       grid[0, data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
-      grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % 10];
+      grid.CurrentCell = grid[0, (data[GUI.EditIndex].Selected + 1) % Accel.Length];
       ((Control)sender).Focus();
       return;
     }

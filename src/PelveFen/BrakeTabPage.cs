@@ -61,7 +61,7 @@ namespace PelveFen {
         }
 
         public void updateGrid() {
-            for (int i = 0; i < 10; i++) {
+            for (int i = 0; i < Brake.Length; i++) {
                 // Grid rows run top to bottom while pressure steps run bottom to top, so step i
                 // sits in row 9 - i; step 0 (5 bar) is the bottom row. Every row index in this
                 // class goes through the same 9 - x mapping.
@@ -84,7 +84,7 @@ namespace PelveFen {
         /// current EditIndex is compared, even though data holds three tables.
         /// </summary>
         private String currentSave() {
-            return "" + data[GUI.EditIndex].ToStringSaveData();
+            return data[GUI.EditIndex].ToStringSaveData();
         }
 
         private void updateSave() {
@@ -127,7 +127,7 @@ namespace PelveFen {
 
                     // Steps forward one pressure step after a commit and wraps from step 9 back to
                     // step 0: Selected 9 gives (9 + 1) % 10 = 0, which is row 9, the bottom row.
-                    grid.CurrentCell = grid[0, 9 - (data[GUI.EditIndex].Selected + 1) % 10];
+                    grid.CurrentCell = grid[0, 9 - (data[GUI.EditIndex].Selected + 1) % Brake.Length];
 
                     ((Control)sender).Focus();
                 } else if (e.KeyCode == Keys.Delete) {
@@ -155,7 +155,7 @@ namespace PelveFen {
                 grid.SetCell(0, 9 - data[GUI.EditIndex].Selected, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
                 grid[0, 9 - data[GUI.EditIndex].Selected].Style.BackColor = Color.LightGray;
 
-                grid.CurrentCell = grid[0, 9 - (data[GUI.EditIndex].Selected + 1) % 10];
+                grid.CurrentCell = grid[0, 9 - (data[GUI.EditIndex].Selected + 1) % Brake.Length];
 
                 ((Control)sender).Focus();
             } else {

@@ -67,7 +67,7 @@ public class CalTabPage : TabPage, TableSetChangeListener {
 	/// The snapshot covers only the table at the current EditIndex.
 	/// </summary>
 	private String currentSave() {
-		return "" + data[GUI.EditIndex].ToStringSaveData();
+		return data[GUI.EditIndex].ToStringSaveData();
 	}
 	
 	private void updateSave() {

@@ -91,7 +91,7 @@ namespace PelveFen {
         private String currentSave() {
             // Only the table selected by GUI.EditIndex is compared, so edits to the other two
             // tables do not count as unsaved here.
-            return "" + data[GUI.EditIndex].ToStringSaveData();
+            return data[GUI.EditIndex].ToStringSaveData();
         }
 
         // Updates the save state

@@ -25,20 +25,20 @@ public class SettingsTabPage : TabPage, VehicleChangeListener{
         vehMgr.addVehicleChangeListener(this);
     }
 
-    private string[] getMessage(int MessageCount){
-        string Message = "";
+    private string[] getMessage(int messageCount){
+        string message = "";
         int errorCount = 0;
         // Each reply field is wrapped in a pair of '*' characters, so n fields need 2*n stars.
         // Bytes are read one at a time until that many have arrived, and the loop gives up after
         // 5000 extra reads.
-        while((Message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * MessageCount){
+        while((message += SerialComm.ReadIn(1)).Count(x => x == '*') < 2 * messageCount){
             if(++errorCount > 5000) {
                 throw new Exception("Retrieving device data timed out.");
             }
         }
         // Splitting on '*' puts the text between each pair of stars at the odd indices. "*a**b*"
         // splits to "", "a", "", "b", "", which yields "a" and "b".
-        return Message.Split('*').Where((x, index) => index % 2 == 1).ToArray();
+        return message.Split('*').Where((x, index) => index % 2 == 1).ToArray();
     }
 
 
@@ -175,111 +175,111 @@ public class SettingsTabPage : TabPage, VehicleChangeListener{
                 // This relies on every marker from P1 to PN being present and in this order. If
                 // one is missing, IndexOf returns -1, the length goes negative and the array
                 // allocation throws.
-                var stuff = new string[System.Array.IndexOf(messageList, "P1", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(0, stuff);
-                i += stuff.Length;
+                var workStrings = new string[System.Array.IndexOf(messageList, "P1", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(0, workStrings);
+                i += workStrings.Length;
 
                 // read in longAcc calibration
-                stuff = new string[System.Array.IndexOf(messageList, "P2", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(1, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P2", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(1, workStrings);
+                i += workStrings.Length;
 
                 // read in corner long acc calibration
-                stuff = new string[System.Array.IndexOf(messageList, "P3", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(2, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P3", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(2, workStrings);
+                i += workStrings.Length;
 
                 // read in lateral acc calibration
-                stuff = new string[System.Array.IndexOf(messageList, "P4", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(3, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P4", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).calTab.data[GUI.EditIndex].overwriteValues(3, workStrings);
+                i += workStrings.Length;
 
                 // read in Braking
-                stuff = new string[System.Array.IndexOf(messageList, "P5", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).brakeTab.data[GUI.EditIndex].overwriteValues(stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P5", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).brakeTab.data[GUI.EditIndex].overwriteValues(workStrings);
+                i += workStrings.Length;
 
                 // read in Traction
-                stuff = new string[System.Array.IndexOf(messageList, "P6", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).accelTab.data[GUI.EditIndex].overwriteValues(stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P6", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).accelTab.data[GUI.EditIndex].overwriteValues(workStrings);
+                i += workStrings.Length;
 
                 // read in Speed
-                stuff = new string[System.Array.IndexOf(messageList, "P7", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).speedTab.data[GUI.EditIndex].overwriteValues(stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P7", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).speedTab.data[GUI.EditIndex].overwriteValues(workStrings);
+                i += workStrings.Length;
 
                 // read in Steering
-                stuff = new string[System.Array.IndexOf(messageList, "P8", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).steerTab.data[GUI.EditIndex].overwriteValues(stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "P8", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).steerTab.data[GUI.EditIndex].overwriteValues(workStrings);
+                i += workStrings.Length;
 
                 // read in G-Force
-                stuff = new string[System.Array.IndexOf(messageList, "PE", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).gforceTab.data[GUI.EditIndex].overwriteValues(stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PE", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).gforceTab.data[GUI.EditIndex].overwriteValues(workStrings);
+                i += workStrings.Length;
 
                 // read in speed lookup RPM axis
-                stuff = new string[System.Array.IndexOf(messageList, "PF", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(0, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PF", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(0, workStrings);
+                i += workStrings.Length;
 
                 // read in speed lookup angle axis
-                stuff = new string[System.Array.IndexOf(messageList, "PG", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(1, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PG", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(1, workStrings);
+                i += workStrings.Length;
 
                 // read in speed lookup target speed
-                stuff = new string[System.Array.IndexOf(messageList, "PH", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(2, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PH", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(2, workStrings);
+                i += workStrings.Length;
 
                 // read in speed lookup RPM scale factor
-                stuff = new string[System.Array.IndexOf(messageList, "PI", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(3, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PI", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.data[GUI.EditIndex].overwriteValues(3, workStrings);
+                i += workStrings.Length;
 
                 // read in travel APPS trim lookup(PadDeg Axis)
-                stuff = new string[System.Array.IndexOf(messageList, "PJ", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(0, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PJ", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(0, workStrings);
+                i += workStrings.Length;
 
                 // read in travel BPPS trim lookup(PadDeg Axis)
-                stuff = new string[System.Array.IndexOf(messageList, "PK", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(1, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PK", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(1, workStrings);
+                i += workStrings.Length;
 
                 // read in travel AppsTrim trim lookup(Apps Axis)
-                stuff = new string[System.Array.IndexOf(messageList, "PL", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(2, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PL", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(2, workStrings);
+                i += workStrings.Length;
 
                 // read in travel BppsTrim trim lookup(Bpps Axis)
-                stuff = new string[System.Array.IndexOf(messageList, "PN", i + 1) - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(3, stuff);
-                i += stuff.Length;
+                workStrings = new string[System.Array.IndexOf(messageList, "PN", i + 1) - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                GUI.getGUI(this).velTab.travelGroup.data[GUI.EditIndex].overwriteValues(3, workStrings);
+                i += workStrings.Length;
 
                 // read in gOut
-                stuff = new string[messageList.Length - i];
-                Array.Copy(messageList, i, stuff, 0, stuff.Length);
-                gOutGroup.data.overwriteValues(stuff);
+                workStrings = new string[messageList.Length - i];
+                Array.Copy(messageList, i, workStrings, 0, workStrings.Length);
+                gOutGroup.data.overwriteValues(workStrings);
                 gOutGroup.updateGrid();
                 GUI.getGUI(this).updateAllGrid();
                 break;

@@ -67,7 +67,7 @@ namespace PelveFen {
 
 		//Updates grid cells
 		public void updateGrid() {
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < Speed.Length; i++)
 				grid.SetCell(i, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
 			ThresPanel = data[GUI.EditIndex].Values.Threshold;
 			// Moving the current cell away and back makes CellEnter fire for column 0. That
@@ -112,7 +112,7 @@ namespace PelveFen {
 				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
 				// The modulo wraps from the last slot back to the first, so Return on column 9
 				// moves to column 0.
-				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%10, 0];
+				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%Speed.Length, 0];
 				((Control)sender).Focus();
 				return;}
 			//DELETE clears panel
@@ -132,7 +132,7 @@ namespace PelveFen {
 				e.Handled = true; e.SuppressKeyPress = true;
 				data[GUI.EditIndex].CurrentData = shockPanel.EditPanel;
 				grid.SetCell(data[GUI.EditIndex].Selected, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].CurrentData));
-				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%10, 0];
+				grid.CurrentCell = grid[(data[GUI.EditIndex].Selected+1)%Speed.Length, 0];
 				((Control)sender).Focus();
 				return;}}
 		keyDown(sender, e);}	//Calls generic keydown events

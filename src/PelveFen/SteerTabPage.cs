@@ -50,7 +50,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 	}
 
 	public void updateGrid(){
-		for(int i=0;i<11;i++){
+		for(int i=0;i<Steer.Length;i++){
 			grid.SetCell(i, 0, new DataGridViewQuadColorBoxCell(data[GUI.EditIndex].Values[i]));
 		}
 		// Moving the current cell away and back makes CellEnter fire on column 5 again, so
@@ -61,7 +61,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
 	}
 
 	private String currentSave(){
-		return "" + data[GUI.EditIndex].ToStringSaveData();
+		return data[GUI.EditIndex].ToStringSaveData();
 	}
 
 	private void updateSave(){
@@ -92,7 +92,7 @@ public class SteerTabPage : TabPage, VehicleChangeListener, TableSetChangeListen
     /// above 5 would skip visible columns.
     /// </summary>
     private int calculateNextCellIndex(int rawIndex) {
-        int nextIndex = (rawIndex + 1) % 11;
+        int nextIndex = (rawIndex + 1) % Steer.Length;
         if (nextIndex < offset) nextIndex += offset;
         return nextIndex;
     }
