@@ -53,8 +53,8 @@ namespace PelveFen {
 
         // Updates the grid entries
         public void updateGrid() {
-            for (int y = 0; y < 11; y++) {
-                for (int x = 0; x < 11; x++) {
+            for (int y = 0; y < GForce.Length; y++) {
+                for (int x = 0; x < GForce.Length; x++) {
                     // Every cell is rebuilt from the data of the table set selected by
                     // GUI.EditIndex, so this must run again whenever that index or the data array
                     // entry changes.
@@ -63,7 +63,7 @@ namespace PelveFen {
             }
             // Row 5 and column 5 are the zero-g centre lines; the shading is lost when a cell is
             // replaced, so it is reapplied after every rebuild.
-            for (int i = 0; i < 11; i++) {
+            for (int i = 0; i < GForce.Length; i++) {
                 grid.Rows[i].Cells[5].Style.BackColor = System.Drawing.Color.LightGray;
                 grid.Rows[5].Cells[i].Style.BackColor = System.Drawing.Color.LightGray;
             }
@@ -140,7 +140,7 @@ namespace PelveFen {
                     // After writing a cell, selection steps one row down and wraps with % 11; only
                     // from the last row (Y == 10) does the column also advance, so (3,10) moves to
                     // (4,0) and (10,10) wraps to (0,0).
-                    grid[(data[GUI.EditIndex].SelectedX + (data[GUI.EditIndex].SelectedY < 10 ? 0 : 1)) % 11, (data[GUI.EditIndex].SelectedY + 1) % 11].Selected = true;
+                    grid[(data[GUI.EditIndex].SelectedX + (data[GUI.EditIndex].SelectedY < 10 ? 0 : 1)) % GForce.Length, (data[GUI.EditIndex].SelectedY + 1) % GForce.Length].Selected = true;
                     ((Control)sender).Focus();
                     return;
                 } else if (e.KeyCode == Keys.Delete) { // Delete button
@@ -164,7 +164,7 @@ namespace PelveFen {
                     }
                     // Same move-down-and-wrap rule as the grid Enter handler; keep both in step,
                     // since numeric entry and grid entry must land on the same next cell.
-                    grid[(data[GUI.EditIndex].SelectedX + (data[GUI.EditIndex].SelectedY < 10 ? 0 : 1)) % 11, (data[GUI.EditIndex].SelectedY + 1) % 11].Selected = true;
+                    grid[(data[GUI.EditIndex].SelectedX + (data[GUI.EditIndex].SelectedY < 10 ? 0 : 1)) % GForce.Length, (data[GUI.EditIndex].SelectedY + 1) % GForce.Length].Selected = true;
                     ((Control)sender).Focus();
                     return;
                 }
